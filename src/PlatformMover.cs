@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class PlatformMover : MonoBehaviour 
+{
+	bool start;
+	float speed = 4;
+	
+	// Use this for initialization
+	void Start () 
+	{
+		Invoke("StartMoving",2);
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+		if(!GameEnums.ActionBulletInPlay)
+		{
+			// Moves left at 4 units per second whenever no action bullet is in play.
+			transform.Translate(-speed * Time.deltaTime,0,0);
+		}
+	}
+	
+	void StartMoving()
+	{
+		start = true;
+	}
+}
