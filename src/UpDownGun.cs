@@ -17,7 +17,7 @@ public class UpDownGun : MonoBehaviour
 		{
 				// Only the gun named for index plus one (Sniper1 at index 0) gets the rotator.
 				if (this.gameObject.name == "Sniper" + (UpgradePage.indexForGuns + 1)) {
-						GetComponent<CarRotator> ().enabled = true;
+						GetComponent<RotateMe> ().enabled = true;
 						moveUpDown = true;
 				}
 				GetComponent<Animator> ().enabled = false;

@@ -302,7 +302,7 @@ public class UpgradePage : MonoBehaviour
 				PlayerPrefs.SetString("UpgradeValuesInSniper"+GunIndex, sniperAmmoValue[i] + "-" + sniperZoomValue[i]);
 			}
 			upgradeEffect[GunIndex-1].SetActive(true);
-			guns[GunIndex-1].GetComponent<CarRotator>().upgradeEffect();
+			guns[GunIndex-1].GetComponent<RotateMe>().upgradeEffect();
 
 			// The achievement is only granted for the first rifle when it reaches maximum stars,
 			// and only while achievement slot 9 is still 0. The flag it then sets is slot 1.
@@ -659,7 +659,7 @@ public class UpgradePage : MonoBehaviour
 	}
 				
 	private void BuyAGUN(){
-		guns [UpgradeCamScript.selctIndx].GetComponent<CarRotator>().upgradeEffect();
+		guns [UpgradeCamScript.selctIndx].GetComponent<RotateMe>().upgradeEffect();
 		upgradeEffect[UpgradeCamScript.selctIndx].SetActive(true);
 		
 		PlayerPrefs.SetInt("UnlockSniper"+(UpgradeCamScript.selctIndx+1),1);

@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// Registers every scene builder, starts a scene and runs the command language. Host coordinates are
+    /// screen pixels with the origin at the top left (as OnGUI's), on a 1280x800 screen.
+    /// </summary>
+    public static class Host
+    {
+        static Dictionary<FieldInfo, object> initialStatics;
+
+        /// <summary>A fresh start of the game: engine, the game's static fields, then the scene (null: none).</summary>
+        public static void Start(string scene, string prefsPath = null)
+        {
+            RestoreStatics();
+            Engine.Reset();
+            if (prefsPath != null) PlayerPrefs.FilePath = prefsPath;
+            RegisterScenes();
+            if (scene == null) return;
+            if (!Engine.HasScene(scene)) { Console.WriteLine($"No scene builder for '{scene}' yet."); return; }
+            Engine.LoadScene(scene);
+            Engine.Step();
+        }
+
+        static void RegisterScenes()
+        {
+            foreach (var t in typeof(Host).Assembly.GetTypes().Where(t => t.Namespace == "Example.Scenes"))
+                t.GetMethod("Register", BindingFlags.Public | BindingFlags.Static)?.Invoke(null, null);
+        }
+
+        /// <summary>The game keeps state in static fields; a new process would start them afresh, so the host puts back their first values.</summary>
+        static void RestoreStatics()
+        {
+            var asm = typeof(GameEnums).Assembly;
+            var fields = asm.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly);
+            if (initialStatics == null)
+            {
+                initialStatics = new Dictionary<FieldInfo, object>();
+                foreach (var f in fields) { try { initialStatics[f] = Copy(f.GetValue(null)); } catch (TypeInitializationException) { } }
+                return;
+            }
+            foreach (var p in initialStatics) p.Key.SetValue(null, Copy(p.Value));
+        }
+        static object Copy(object v) => v is Array a ? a.Clone() : v;
+
+        // ---------- commands ----------
+        public static string Do(string line)
+        {
+            var parts = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return "";
+            try
+            {
+                switch (parts[0].ToLowerInvariant())
+                {
+                    case "click":
+                        if (parts.Length == 3 && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var cx) && float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out var cy))
+                        { Click(cx, cy); return ""; }
+                        var at = Locate(string.Join(" ", parts.Skip(1)));
+                        if (at == null) return "nothing named " + string.Join(" ", parts.Skip(1)) + " to click";
+                        Click(at.Value.x, at.Value.y); return "";
+                    case "drag":
+                        var n = parts.Skip(1).Select(p => float.Parse(p, CultureInfo.InvariantCulture)).ToArray();
+                        Drag(n[0], n[1], n[2], n[3]); return "";
+                    case "key":
+                        var key = (KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true);
+                        Input.PressKey(key); Engine.Step(); Input.ReleaseKey(key); Engine.Step(); return "";
+                    case "wait":
+                        Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); return "";
+                    case "show": return Show();
+                    case "prefs": return string.Join("\n", PlayerPrefs.All().Select(p => $"{p.Key} = {p.Value}"));
+                    case "add": return Add(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+                    default: return "unknown command: " + parts[0] + " (click NAME | click X Y | drag X1 Y1 X2 Y2 | key KEYCODE | wait SECONDS | show | prefs | add TYPE [OBJECT])";
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            {
+                return "bad command: " + line;
+            }
+        }
+
+        static Vector2 ToUnity(float x, float y) => new Vector2(x, Screen.height - y);
+
+        public static void Click(float x, float y)
+        {
+            Input.Press(ToUnity(x, y)); Engine.Step();
+            Input.Release(); Engine.Step();
+        }
+
+        public static void Drag(float x1, float y1, float x2, float y2, int steps = 10)
+        {
+            Input.Press(ToUnity(x1, y1)); Engine.Step();
+            for (int i = 1; i <= steps; i++) { Input.MoveTo(ToUnity(x1 + (x2 - x1) * i / steps, y1 + (y2 - y1) * i / steps)); Engine.Step(); }
+            Input.Release(); Engine.Step();
+        }
+
+        /// <summary>Where a click on NAME lands (host coordinates): an active object's GUI element or collider, else something OnGUI drew under that name.</summary>
+        public static Vector2? Locate(string name)
+        {
+            var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+            if (go != null)
+            {
+                var gui = go.GetComponent<GUIElement>();
+                if (gui != null) { var r = gui.GetScreenRect(); return new Vector2(r.center.x, Screen.height - r.center.y); }
+                Vector3? world = go.GetComponent<Collider>()?.bounds.center ?? go.GetComponent<Collider2D>()?.bounds.center;
+                if (world != null)
+                {
+                    var cam = Camera.allCameras.Where(c => (c.cullingMask & (1 << go.layer)) != 0)
+                        .Where(c => c.WorldToViewportPoint(world.Value).z > 0)
+                        .OrderByDescending(c => c.depth).FirstOrDefault();
+                    if (cam != null) { var s = cam.WorldToScreenPoint(world.Value); return new Vector2(s.x, Screen.height - s.y); }
+                }
+            }
+            var drawn = GUI.Drawn.LastOrDefault(d => d.content == name && d.kind == "Button");
+            if (drawn.kind == null) drawn = GUI.Drawn.LastOrDefault(d => d.content == name);
+            if (drawn.kind != null) return drawn.rect.center;
+            return null;
+        }
+
+        public static string Show()
+        {
+            var sb = new StringBuilder();
+            sb.AppendLine("scene: " + Application.loadedLevelName);
+            var live = Engine.SceneObjects().Where(g => g.activeInHierarchy).ToList();
+            foreach (var t in live.SelectMany(g => g.GetComponents<GUIText>()).Where(t => t.enabled))
+                sb.AppendLine($"text {t.name}: {t.text}");
+            var textures = live.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled).Select(t => t.name).ToList();
+            if (textures.Count > 0) sb.AppendLine("textures: " + string.Join(", ", textures));
+            var colliders = live.Where(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null).Select(g => g.name).Distinct().ToList();
+            if (colliders.Count > 0) sb.AppendLine("colliders: " + string.Join(", ", colliders.Take(40)) + (colliders.Count > 40 ? $" (+{colliders.Count - 40} more)" : ""));
+            foreach (var d in GUI.Drawn)
+                sb.AppendLine($"gui {d.kind} {d.content} at ({d.rect.x:F0}, {d.rect.y:F0}, {d.rect.width:F0}x{d.rect.height:F0})");
+            return sb.ToString().TrimEnd();
+        }
+
+        static string Add(string typeName, string objectName)
+        {
+            var type = Engine.FindType(typeName);
+            if (type == null || !typeof(Component).IsAssignableFrom(type)) return "no script named " + typeName;
+            var go = objectName == null ? null : Engine.SceneObjects().FirstOrDefault(g => g.name == objectName);
+            go ??= new GameObject(objectName ?? typeName);
+            go.AddComponent(type);
+            Engine.Step();
+            return $"added {typeName} to {go.name}";
+        }
+    }
+}
