@@ -26,6 +26,13 @@ namespace Example
             RegisterScenes();
             if (scene == null) return;
             if (!Engine.HasScene(scene)) { Console.WriteLine($"No scene builder for '{scene}' yet."); return; }
+            MenuPage.initNewSave(); // the game does this in the menu it starts in; a scene started directly needs it too
+            if (!string.Equals(scene, "MenuPage", StringComparison.OrdinalIgnoreCase) && Engine.HasScene("MenuPage"))
+            {
+                // The game always starts in the menu, which loads the level data; a scene started directly comes after it.
+                Engine.LoadScene("MenuPage");
+                Engine.Run(0.2f);
+            }
             Engine.LoadScene(scene);
             Engine.Step();
         }
@@ -135,7 +142,7 @@ namespace Example
                 sb.AppendLine($"text {t.name}: {t.text}");
             var textures = live.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled).Select(t => t.name).ToList();
             if (textures.Count > 0) sb.AppendLine("textures: " + string.Join(", ", textures));
-            var colliders = live.Where(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null).Select(g => g.name).Distinct().ToList();
+            var colliders = live.Where(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled).Select(g => g.name).Distinct().ToList();
             if (colliders.Count > 0) sb.AppendLine("colliders: " + string.Join(", ", colliders.Take(40)) + (colliders.Count > 40 ? $" (+{colliders.Count - 40} more)" : ""));
             foreach (var d in GUI.Drawn)
                 sb.AppendLine($"gui {d.kind} {d.content} at ({d.rect.x:F0}, {d.rect.y:F0}, {d.rect.width:F0}x{d.rect.height:F0})");

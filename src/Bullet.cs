@@ -56,7 +56,7 @@ public class Bullet : MonoBehaviour {
 
 	void Update ()
 	{
-		if (!target || !actionCamera)
+		if (!target || !actionCamera || hited)
 			return;
 		cam.distance = Mathf.Lerp(cam.distance,nDistance,3.0f*Time.deltaTime);
 		if (cam.shoot) {

@@ -60,7 +60,7 @@ public class Bullet2 : MonoBehaviour
 		{
 				
 				//for we dont get a null reference.
-				if (!target || !actionCamera)
+				if (!target || !actionCamera || hited)
 						return;
 			
 				// Eases the camera distance toward nDistance.

@@ -1,4 +1,6 @@
 using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Keeps the state of a level in play: targets, kills, time, and how the level ends.
@@ -7,26 +9,170 @@ public class GameStateHandler : MonoBehaviour
 {
     public static GameStateHandler SharedInstance;
     public int NoOfTargetAnimalsKilled;
+    /// <summary>
+    /// The animals still in the level, counted when the game page first shows; each escape and
+    /// each death takes one off.
+    /// </summary>
     public int validAnimalsRemainingInGame;
     public bool levelfail;
     public RaycastHit initialHit;
     public string hitType = "";
+    public float timeLeft;
+
+    /// <summary>
+    /// Bonus per counted kill of each shot type, and per whole second left.
+    /// </summary>
+    public int headShotValue = 300, bodyShotValue = 200, legShotValue = 100, secondValue = 10;
+
+    static readonly string[] shotTypes = { "Head", "Body", "Legs" };
+    int[] validShots = new int[3];
+    /// <summary>
+    /// Each death of the level as "Kind ShotType", for the saved kill totals.
+    /// </summary>
+    List<string> kills = new List<string>();
+    bool started, levelOver, levelWon;
 
     void Awake()
     {
         SharedInstance = this;
+        // These outlive the level they were set in.
+        GameEnums.alertAll = false;
+        GameEnums.ActionBulletInPlay = false;
+        GameEnums.TargetHited = false;
     }
 
+    void Update()
+    {
+        if (levelOver || !InputHandlerForUIPages_Ingame.SharedInstance.CheckIfInGame())
+        {
+            return;
+        }
+        if (!started)
+        {
+            started = true;
+            validAnimalsRemainingInGame = FindObjectsOfType<AnimalBehaviour>().Length;
+            timeLeft = GameEnums.LevelTime[GameEnums.CurrentLevelNo - 1];
+            // The reward the level popup shows: 200 a target and 100 a level number.
+            GameEnums.rewardMoney = GameEnums.TargetList[GameEnums.CurrentLevelNo - 1] * 200 + GameEnums.CurrentLevelNo * 100;
+        }
+        timeLeft -= Time.deltaTime;
+        if (timeLeft <= 0)
+        {
+            timeLeft = 0;
+            LevelFailed();
+        }
+    }
+
+    /// <summary>
+    /// Asked once by each animal that dies: the kill counts when its shot type (hitType) is one of
+    /// the level's HitTypeRequired ("head-body-legs" counts) still wanted.
+    /// </summary>
     public bool CheckIfValidShotType()
     {
-        return false;
+        validAnimalsRemainingInGame--;
+        kills.Add(initialHit.collider.transform.root.name + " " + hitType);
+        int type = System.Array.IndexOf(shotTypes, hitType);
+        string[] required = GameEnums.requiredClassOfHits[GameEnums.CurrentLevelNo - 1].Split('-');
+        if (type < 0 || validShots[type] >= int.Parse(required[type]))
+        {
+            return false;
+        }
+        validShots[type]++;
+        return true;
     }
 
+    /// <summary>
+    /// Won once the counted kills reach the level's target; failed once fewer animals remain than
+    /// kills still needed.
+    /// </summary>
     public void CheckIfLevelCanBePlayedFurther()
     {
+        int target = GameEnums.TargetList[GameEnums.CurrentLevelNo - 1];
+        if (NoOfTargetAnimalsKilled >= target)
+        {
+            LevelComplete();
+        }
+        else if (validAnimalsRemainingInGame < target - NoOfTargetAnimalsKilled)
+        {
+            LevelFailed();
+        }
     }
 
     public void LevelFailed()
     {
+        if (levelOver)
+        {
+            return;
+        }
+        levelOver = true;
+        levelfail = true;
+        StartCoroutine(OpenPage("LevelFail"));
+    }
+
+    void LevelComplete()
+    {
+        if (levelOver)
+        {
+            return;
+        }
+        levelOver = true;
+        levelWon = true;
+        GameEnums.headShotBonus = validShots[0] * headShotValue;
+        GameEnums.bodyShotBonus = validShots[1] * bodyShotValue;
+        GameEnums.legShotBonus = validShots[2] * legShotValue;
+        GameEnums.timeBonus = (int)timeLeft * secondValue;
+        GameEnums.totalScore = GameEnums.headShotBonus + GameEnums.bodyShotBonus + GameEnums.legShotBonus + GameEnums.timeBonus + GameEnums.rewardMoney;
+        PlayerPrefs.SetInt(GameEnums.moneyInTheBank, PlayerPrefs.GetInt(GameEnums.moneyInTheBank) + (int)GameEnums.totalScore);
+        SaveKills(GameEnums.totalAnimalsKilled, "", "");
+        SaveKills(GameEnums.totalHeadshots, "", " Head");
+        SaveKills(GameEnums.totalLegShots, "", " Legs");
+        SaveKills(GameEnums.totalBirdsKilled, "Eagle", "");
+        SaveKills(GameEnums.totalDeersKilled, "Stag", "");
+        SaveKills(GameEnums.totalLionsKilled, "Lion", "");
+        SaveKills(GameEnums.totalFoxesKilledWithHeadShots, "Fox", " Head");
+        SaveKills(GameEnums.totalBearsAndZebrasKilled, "Bear Zebra", "");
+        SaveKills(GameEnums.totalGoatsAndSheepsKilled, "Goat Sheep", "");
+        StartCoroutine(OpenPage("LevelComplete"));
+    }
+
+    /// <summary>
+    /// Adds to a saved total the kills whose kind is one of kinds (any when empty) and whose text
+    /// ends with shot.
+    /// </summary>
+    void SaveKills(string key, string kinds, string shot)
+    {
+        int n = 0;
+        foreach (string kill in kills)
+        {
+            if ((kinds == "" || kinds.Contains(kill.Split(' ')[0])) && kill.EndsWith(shot))
+            {
+                n++;
+            }
+        }
+        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key) + n);
+    }
+
+    /// <summary>
+    /// The page opens once the action camera of the last shot has handed the view back.
+    /// </summary>
+    IEnumerator OpenPage(string pageName)
+    {
+        while (GameEnums.ActionBulletInPlay)
+        {
+            yield return null;
+        }
+        InputHandlerForUIPages_Ingame.SharedInstance.StartCoroutine(InputHandlerForUIPages_Ingame.SharedInstance.CallPage(pageName));
+    }
+
+    /// <summary>
+    /// A won level opens the next one when the scene is left, after the level bar (which adds
+    /// only for a win on the newest unlocked level) has counted the win.
+    /// </summary>
+    void OnDestroy()
+    {
+        if (levelWon && GameEnums.CurrentLevelNo >= PlayerPrefs.GetInt(GameEnums.LevelsUnlocked))
+        {
+            PlayerPrefs.SetInt(GameEnums.LevelsUnlocked, GameEnums.CurrentLevelNo + 1);
+        }
     }
 }

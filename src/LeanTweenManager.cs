@@ -68,6 +68,8 @@ public class LeanTweenManager : MonoBehaviour {
                 break;
 
             case LEANTWEEN_STATES.DISABLE_ARE_YOU_SURE_SCREEN:
+                // The pause the dialog's opening queued would otherwise stop the game after it closed.
+                CancelInvoke("Delay");
                 LeanTween.move(btnRect[5], new Vector2(0, -800), 0.8f).setEase(LeanTweenType.easeOutQuart).setDelay(0.5f);
                 break;
 

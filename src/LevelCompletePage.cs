@@ -211,8 +211,8 @@ public class LevelCompletePage : MonoBehaviour {
 	}
 	void delay()
 	{
-		levelUpGold.text=cashValue.ToString();
-		levelUpCash.text=goldValue.ToString();
+		levelUpGold.text=goldValue.ToString();
+		levelUpCash.text=cashValue.ToString();
 	}
 	void hideLevelUpPopUp()
 	{

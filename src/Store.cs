@@ -189,7 +189,8 @@ public class Store : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-	
+		if (Input.GetMouseButtonDown(0))
+			MovementControl(Input.mousePosition);
 	}
 
 	/// <summary>

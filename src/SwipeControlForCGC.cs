@@ -6,17 +6,17 @@ using UnityEngine;
 /// </summary>
 public class SwipeControlForCGC : SwipeControlForFreeCash
 {
-    private static SwipeControlForCGC _cgcInstance = null;
-    public static new SwipeControlForCGC SharedInstance
-    {
-        get
-        {
-            if (_cgcInstance == null)
-            {
-                _cgcInstance = FindObjectOfType(typeof(SwipeControlForCGC)) as SwipeControlForCGC;
-            }
+	private static SwipeControlForCGC _cgcInstance = null;
+	public static new SwipeControlForCGC SharedInstance
+	{
+		get
+		{
+			if (_cgcInstance == null)
+			{
+				_cgcInstance = FindObjectOfType(typeof(SwipeControlForCGC)) as SwipeControlForCGC;
+			}
 
-            return _cgcInstance;
-        }
-    }
+			return _cgcInstance;
+		}
+	}
 }

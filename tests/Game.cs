@@ -13,7 +13,7 @@ namespace Tests
             var prefs = Path.Combine(Path.GetTempPath(), "hunter-tests", Guid.NewGuid() + ".json");
             Host.Start(null, prefs);
             prepareSave?.Invoke(prefs);
-            if (scene != null) { Engine.LoadScene(scene); Engine.Step(); }
+            if (scene != null) { MenuPage.initNewSave(); Engine.LoadScene(scene); Engine.Step(); }
         }
 
         public static void Do(params string[] commands)

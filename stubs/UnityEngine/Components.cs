@@ -79,7 +79,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         internal readonly List<AnimEvent> events = new List<AnimEvent>();
-        static readonly List<(GameObject go, string method, object arg, float at)> scheduled = new List<(GameObject, string, object, float)>();
+        static readonly List<(Behaviour src, string method, object arg, float at)> scheduled = new List<(Behaviour, string, object, float)>();
         public AnimationClip clip;
         public bool playAutomatically = true, animatePhysics;
         public WrapMode wrapMode;
@@ -107,7 +107,7 @@ namespace UnityEngine
         public string Current => current;
 
         public bool Play() => Play(clip?.name ?? states.Keys.FirstOrDefault());
-        public bool Play(string name) { if (name == null) return false; var s = this[name]; s.enabled = true; s.time = 0; current = name; startedAt = Time.time; Fire(events, name, null, gameObject); return true; }
+        public bool Play(string name) { if (name == null) return false; var s = this[name]; s.enabled = true; s.time = 0; current = name; startedAt = Time.time; Fire(events, name, null, this); return true; }
         public bool Play(string name, PlayMode mode) => Play(name);
         public bool Play(PlayMode mode) => Play();
         public void CrossFade(string name) => Play(name);
@@ -135,17 +135,18 @@ namespace UnityEngine
         public bool isPlaying => current != null && Running(current);
         public bool IsPlaying(string name) => current == name && Running(name);
 
-        internal static void Fire(List<AnimEvent> list, string trigger, int? value, GameObject go)
+        internal static void Fire(List<AnimEvent> list, string trigger, int? value, Behaviour src)
         {
             foreach (var e in list.Where(e => e.trigger == trigger && (e.value == null || e.value == value)))
-                scheduled.Add((go, e.method, e.arg, Time.time + e.delay));
+                scheduled.Add((src, e.method, e.arg, Time.time + e.delay));
         }
         internal static void FireEvents()
         {
             foreach (var s in scheduled.Where(s => Time.time >= s.at - 1e-5f).ToList())
             {
                 scheduled.Remove(s);
-                if (s.go && s.go.activeInHierarchy) s.go.SendMessage(s.method, s.arg, SendMessageOptions.DontRequireReceiver);
+                // A disabled Animator/Animation does not play, so its clips' events do not fire.
+                if (s.src && s.src.isActiveAndEnabled) s.src.gameObject.SendMessage(s.method, s.arg, SendMessageOptions.DontRequireReceiver);
             }
         }
         internal static void ClearEvents() => scheduled.Clear();
@@ -169,22 +170,25 @@ namespace UnityEngine
         public float speed = 1;
         public bool applyRootMotion;
         public string CurrentState { get; private set; }
+        /// <summary>Host side: the controller's default state; it plays (firing its events) each time the Animator is enabled on an active object, as Unity restarts the controller then.</summary>
+        public string defaultState;
+        internal void Restart() { if (defaultState != null) Play(defaultState); }
 
         /// <summary>Host side: when integer parameter `parameter` takes `value`, send method after delay seconds.</summary>
         public void AddEvent(string parameter, int value, float delay, string method, object arg = null) => events.Add(new AnimEvent { trigger = parameter, value = value, delay = delay, method = method, arg = arg });
         /// <summary>Host side: when state `state` plays (Play or a trigger of that name), send method after delay seconds.</summary>
         public void AddEvent(string state, float delay, string method, object arg = null) => events.Add(new AnimEvent { trigger = state, delay = delay, method = method, arg = arg });
 
-        public void SetInteger(string n, int v) { parameters[n] = v; Animation.Fire(events, n, v, gameObject); }
+        public void SetInteger(string n, int v) { parameters[n] = v; Animation.Fire(events, n, v, this); }
         public int GetInteger(string n) => parameters.TryGetValue(n, out var v) && v is int i ? i : 0;
         public void SetFloat(string n, float v) { parameters[n] = v; }
         public void SetFloat(string n, float v, float damp, float dt) { parameters[n] = v; }
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0;
-        public void SetBool(string n, bool v) { parameters[n] = v; Animation.Fire(events, n, v ? 1 : 0, gameObject); }
+        public void SetBool(string n, bool v) { parameters[n] = v; Animation.Fire(events, n, v ? 1 : 0, this); }
         public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
-        public void SetTrigger(string n) { parameters[n] = true; Animation.Fire(events, n, null, gameObject); }
+        public void SetTrigger(string n) { parameters[n] = true; Animation.Fire(events, n, null, this); }
         public void ResetTrigger(string n) { parameters.Remove(n); }
-        public void Play(string state) { CurrentState = state; Animation.Fire(events, state, null, gameObject); }
+        public void Play(string state) { CurrentState = state; Animation.Fire(events, state, null, this); }
         public void Play(string state, int layer) => Play(state);
         public void Play(string state, int layer, float t) => Play(state);
         public void CrossFade(string state, float t) => Play(state);

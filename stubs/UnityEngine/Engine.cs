@@ -37,7 +37,7 @@ namespace UnityEngine
         {
             foreach (var go in objects.ToList()) go.destroyed = true;
             objects.Clear(); pending.Clear(); destroyQueue.Clear(); invokes.Clear(); tickers.Clear(); prefabs.Clear(); Errors.Clear();
-            suspend = 0; pendingScene = null; fixedAccumulator = 0; LoadedScene = "";
+            suspend = 0; pendingScene = null; RequestedScene = null; fixedAccumulator = 0; LoadedScene = "";
             Time.Reset(); Input.Reset(); GUI.Reset(); Screen.width = 1280; Screen.height = 800;
             AudioListener.volume = 1; Random.InitState(1); PlayerPrefs.Reload(); Animation.ClearEvents(); AudioSource.Played.Clear(); Physics.colliders.Clear();
             Application.internetReachability = Application.DefaultReachability;
@@ -63,8 +63,11 @@ namespace UnityEngine
         public static void AddTicker(Action<float> tick) { tickers.Add(tick); }
 
         // ---------- scenes ----------
+        /// <summary>The scene last asked for by Application.LoadLevel (even one no builder is registered for).</summary>
+        public static string RequestedScene { get; private set; }
         internal static void RequestScene(string name)
         {
+            RequestedScene = name;
             if (!scenes.ContainsKey(name)) { Debug.LogError("Scene '" + name + "' couldn't be loaded: the host registered no builder for it"); return; }
             pendingScene = name;
         }
@@ -122,6 +125,8 @@ namespace UnityEngine
                 if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
                 if (mb.enabled && !mb.destroyed && mb.gameObject.activeInHierarchy) Call(mb, "OnEnable");
             }
+            else if (c is Animation an && an.enabled && an.playAutomatically && an.clip != null) an.Play(); // the default clip starts when its object is enabled
+            else if (c is Animator ar && ar.enabled) ar.Restart(); // so does the controller's default state
         }
 
         internal static void ActiveChanged(GameObject go, bool nowActive)
@@ -133,17 +138,15 @@ namespace UnityEngine
                 if (g.isAsset) continue;
                 foreach (var c in g.components.ToList())
                 {
-                    if (c is MonoBehaviour mb)
-                    {
-                        if (nowActive) { if (suspend > 0) { if (!pending.Contains(c)) pending.Add(c); } else Wake(c); }
-                        else { mb.coroutines.ForEach(r => r.done = true); if (mb.awoken && mb.enabled) Call(mb, "OnDisable"); }
-                    }
+                    if (nowActive && (c is MonoBehaviour || c is Animation || c is Animator)) { if (suspend > 0) { if (!pending.Contains(c)) pending.Add(c); } else Wake(c); }
+                    else if (!nowActive && c is MonoBehaviour mb) { mb.coroutines.ForEach(r => r.done = true); if (mb.awoken && mb.enabled) Call(mb, "OnDisable"); }
                 }
             }
         }
 
         internal static void EnabledChanged(Behaviour b, bool enabled)
         {
+            if (b is Animator ar && enabled && b.gameObject.activeInHierarchy && !b.gameObject.isAsset && suspend == 0) ar.Restart();
             if (!(b is MonoBehaviour mb) || !b.gameObject.activeInHierarchy || b.gameObject.isAsset || suspend > 0) return;
             if (enabled) { if (!mb.awoken) { mb.awoken = true; Call(mb, "Awake"); } Call(mb, "OnEnable"); }
             else if (mb.awoken) Call(mb, "OnDisable");
@@ -341,7 +344,7 @@ namespace UnityEngine
                 if (cur is IEnumerator nested) { co.stack.Push(nested); continue; }
                 co.wait = cur switch
                 {
-                    WaitForSeconds w => (object)(Time.time + w.seconds),
+                    WaitForSeconds w => (object)(Time.time + w.seconds, Time.frameCount),
                     null => Time.frameCount,
                     _ => cur,
                 };
@@ -359,7 +362,7 @@ namespace UnityEngine
             return w switch
             {
                 int frame => Time.frameCount > frame,
-                float until => Time.time >= until - 1e-5f,
+                ValueTuple<float, int> w2 => Time.time >= w2.Item1 - 1e-5f && Time.frameCount > w2.Item2,
                 Coroutine inner => inner.done,
                 WWW www => www.isDone,
                 AsyncOperation op => op.isDone,

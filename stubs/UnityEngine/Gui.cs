@@ -204,7 +204,13 @@ namespace UnityEngine
         }
         static string Name(Texture t) => t == null ? "(none)" : t.name;
 
-        public static void BeginGroup(Rect r) { groupRects.Push(ToScreen(r)); groups.Push(Offset + r.position); }
+        /// <summary>A group clips to itself and to the groups around it.</summary>
+        public static void BeginGroup(Rect r)
+        {
+            var sr = ToScreen(r);
+            if (groupRects.Count > 0) { var p = groupRects.Peek(); float x = Math.Max(sr.x, p.x), y = Math.Max(sr.y, p.y); sr = new Rect(x, y, Math.Min(sr.xMax, p.xMax) - x, Math.Min(sr.yMax, p.yMax) - y); }
+            groupRects.Push(sr); groups.Push(Offset + r.position);
+        }
         public static void BeginGroup(Rect r, GUIStyle s) => BeginGroup(r);
         public static void BeginGroup(Rect r, Texture t) { DrawTexture(r, t); BeginGroup(r); }
         public static void BeginGroup(Rect r, string s) => BeginGroup(r);
