@@ -113,24 +113,27 @@ namespace Example
         /// <summary>Where a click on NAME lands (host coordinates): an active object's GUI element or collider, else something OnGUI drew under that name.</summary>
         public static Vector2? Locate(string name)
         {
-            var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-            if (go != null)
-            {
-                var gui = go.GetComponent<GUIElement>();
-                if (gui != null) { var r = gui.GetScreenRect(); return new Vector2(r.center.x, Screen.height - r.center.y); }
-                Vector3? world = go.GetComponent<Collider>()?.bounds.center ?? go.GetComponent<Collider2D>()?.bounds.center;
-                if (world != null)
-                {
-                    var cam = Camera.allCameras.Where(c => (c.cullingMask & (1 << go.layer)) != 0)
-                        .Where(c => c.WorldToViewportPoint(world.Value).z > 0)
-                        .OrderByDescending(c => c.depth).FirstOrDefault();
-                    if (cam != null) { var s = cam.WorldToScreenPoint(world.Value); return new Vector2(s.x, Screen.height - s.y); }
-                }
-            }
+            var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy && ScreenPoint(g) != null);
+            if (go != null) return ScreenPoint(go);
             var drawn = GUI.Drawn.LastOrDefault(d => d.content == name && d.kind == "Button");
             if (drawn.kind == null) drawn = GUI.Drawn.LastOrDefault(d => d.content == name);
             if (drawn.kind != null) return drawn.rect.center;
             return null;
+        }
+
+        /// <summary>Where an object shows on screen (host coordinates): the centre of its GUI element, or of its collider as the camera that sees its layer shows it.</summary>
+        static Vector2? ScreenPoint(GameObject go)
+        {
+            var gui = go.GetComponent<GUIElement>();
+            if (gui != null) { var r = gui.GetScreenRect(); return new Vector2(r.center.x, Screen.height - r.center.y); }
+            Vector3? world = go.GetComponent<Collider>()?.bounds.center ?? go.GetComponent<Collider2D>()?.bounds.center;
+            if (world == null) return null;
+            var cam = Camera.allCameras.Where(c => (c.cullingMask & (1 << go.layer)) != 0)
+                .Where(c => c.WorldToViewportPoint(world.Value).z > 0)
+                .OrderByDescending(c => c.depth).FirstOrDefault();
+            if (cam == null) return null;
+            var s = cam.WorldToScreenPoint(world.Value);
+            return new Vector2(s.x, Screen.height - s.y);
         }
 
         public static string Show()
@@ -142,8 +145,10 @@ namespace Example
                 sb.AppendLine($"text {t.name}: {t.text}");
             var textures = live.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled).Select(t => t.name).ToList();
             if (textures.Count > 0) sb.AppendLine("textures: " + string.Join(", ", textures));
-            var colliders = live.Where(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled).Select(g => g.name).Distinct().ToList();
-            if (colliders.Count > 0) sb.AppendLine("colliders: " + string.Join(", ", colliders.Take(40)) + (colliders.Count > 40 ? $" (+{colliders.Count - 40} more)" : ""));
+            var colliders = live.Where(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled)
+                .Select(g => (g.name, at: ScreenPoint(g))).Where(c => c.at != null && c.at.Value.x >= 0 && c.at.Value.x <= Screen.width && c.at.Value.y >= 0 && c.at.Value.y <= Screen.height)
+                .Select(c => $"{c.name} ({c.at.Value.x:F0}, {c.at.Value.y:F0})").ToList();
+            if (colliders.Count > 0) sb.AppendLine("colliders on screen: " + string.Join(", ", colliders));
             foreach (var d in GUI.Drawn)
                 sb.AppendLine($"gui {d.kind} {d.content} at ({d.rect.x:F0}, {d.rect.y:F0}, {d.rect.width:F0}x{d.rect.height:F0})");
             return sb.ToString().TrimEnd();

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Text;
-using System.Threading;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -64,8 +63,6 @@ namespace Tests
                 {
                     WWW.HostOverride = host;
                     Play(1, () => Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork);
-                    // The download runs beside the frames; the animals load one second in.
-                    for (int i = 0; i < 25 && !GameEnums.DoneDownloadingXML; i++) { Engine.Step(); Thread.Sleep(40); }
                     Game.Do("wait 1.1");
                     Assert.Equal(stags, Animals("Stag").Length);
                 }

@@ -23,7 +23,8 @@ namespace Example.Scenes
 
         static void Build(int level)
         {
-            // What the level selection and Upgrade page hand a level; a level started directly gets a level-1 gun's damage.
+            // The level selection and the Upgrade page set these before they load a level; started directly (host or test),
+            // the level takes its number from its name and the damage the Upgrade page gives a gun on level 1.
             GameEnums.CurrentLevelNo = level;
             if (GameEnums.damageForSelectedGun == 0) GameEnums.damageForSelectedGun = 100;
 

@@ -364,7 +364,7 @@ namespace UnityEngine
                 int frame => Time.frameCount > frame,
                 ValueTuple<float, int> w2 => Time.time >= w2.Item1 - 1e-5f && Time.frameCount > w2.Item2,
                 Coroutine inner => inner.done,
-                WWW www => www.isDone,
+                WWW www => www.Finish(),
                 AsyncOperation op => op.isDone,
                 WaitForEndOfFrame _ => false,
                 _ => true,

@@ -214,6 +214,9 @@ namespace UnityEngine
             });
         }
         public bool isDone => task.IsCompleted;
+        /// <summary>A coroutine waiting on the download: the host's clock runs far faster than real time, so the frame waits
+        /// (up to the request timeout) and the download takes no game time, as on a fast network.</summary>
+        internal bool Finish() { try { task.Wait(); } catch (AggregateException) { } return true; }
         public float progress => isDone ? 1 : 0;
         public string error { get { if (!task.IsCompleted) return null; return task.IsFaulted ? (task.Exception.InnerException?.Message ?? "error") : null; } }
         public string text { get { try { task.Wait(); } catch { } return task.IsCompletedSuccessfully ? task.Result : ""; } }
