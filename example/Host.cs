@@ -22,6 +22,7 @@ namespace Example
         {
             RestoreStatics();
             Engine.Reset();
+            heard = 0;
             if (prefsPath != null) PlayerPrefs.FilePath = prefsPath;
             RegisterScenes();
             if (scene == null) return;
@@ -121,12 +122,12 @@ namespace Example
             return null;
         }
 
-        /// <summary>Where an object shows on screen (host coordinates): the centre of its GUI element, or of its collider as the camera that sees its layer shows it.</summary>
+        /// <summary>Where an object shows on screen (host coordinates): the centre of its GUI element, or of its collider (else of its renderer) as the camera that sees its layer shows it.</summary>
         static Vector2? ScreenPoint(GameObject go)
         {
             var gui = go.GetComponent<GUIElement>();
             if (gui != null) { var r = gui.GetScreenRect(); return new Vector2(r.center.x, Screen.height - r.center.y); }
-            Vector3? world = go.GetComponent<Collider>()?.bounds.center ?? go.GetComponent<Collider2D>()?.bounds.center;
+            Vector3? world = go.GetComponent<Collider>()?.bounds.center ?? go.GetComponent<Collider2D>()?.bounds.center ?? go.GetComponent<Renderer>()?.bounds.center;
             if (world == null) return null;
             var cam = Camera.allCameras.Where(c => (c.cullingMask & (1 << go.layer)) != 0)
                 .Where(c => c.WorldToViewportPoint(world.Value).z > 0)
@@ -136,6 +137,8 @@ namespace Example
             return new Vector2(s.x, Screen.height - s.y);
         }
 
+        static int heard; // how many of the sounds played the last show listed
+
         public static string Show()
         {
             var sb = new StringBuilder();
@@ -143,12 +146,20 @@ namespace Example
             var live = Engine.SceneObjects().Where(g => g.activeInHierarchy).ToList();
             foreach (var t in live.SelectMany(g => g.GetComponents<GUIText>()).Where(t => t.enabled))
                 sb.AppendLine($"text {t.name}: {t.text}");
+            foreach (var t in live.SelectMany(g => g.GetComponents<TextMesh>()))
+                sb.AppendLine($"text {t.name}: {t.text}");
             var textures = live.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled).Select(t => t.name).ToList();
             if (textures.Count > 0) sb.AppendLine("textures: " + string.Join(", ", textures));
-            var colliders = live.Where(g => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled)
-                .Select(g => (g.name, at: ScreenPoint(g))).Where(c => c.at != null && c.at.Value.x >= 0 && c.at.Value.x <= Screen.width && c.at.Value.y >= 0 && c.at.Value.y <= Screen.height)
-                .Select(c => $"{c.name} ({c.at.Value.x:F0}, {c.at.Value.y:F0})").ToList();
+            bool Hit(GameObject g) => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled;
+            List<string> OnScreen(Func<GameObject, bool> which) => live.Where(which)
+                .Select(g => (g, at: ScreenPoint(g))).Where(c => c.at != null && c.at.Value.x >= 0 && c.at.Value.x <= Screen.width && c.at.Value.y >= 0 && c.at.Value.y <= Screen.height)
+                .Select(c => $"{c.g.name} ({c.at.Value.x:F0}, {c.at.Value.y:F0})" + (c.g.transform.localScale == Vector3.one ? "" : $" scale {c.g.transform.localScale.x:0.##}")).ToList();
+            var colliders = OnScreen(Hit);
             if (colliders.Count > 0) sb.AppendLine("colliders on screen: " + string.Join(", ", colliders));
+            var art = OnScreen(g => !Hit(g) && g.GetComponent<Renderer>() != null && g.GetComponent<Renderer>().enabled);
+            if (art.Count > 0) sb.AppendLine("renderers on screen: " + string.Join(", ", art));
+            if (AudioSource.Played.Count > heard) sb.AppendLine("sounds since the last show: " + string.Join(", ", AudioSource.Played.Skip(heard)));
+            heard = AudioSource.Played.Count;
             foreach (var d in GUI.Drawn)
                 sb.AppendLine($"gui {d.kind} {d.content} at ({d.rect.x:F0}, {d.rect.y:F0}, {d.rect.width:F0}x{d.rect.height:F0})");
             return sb.ToString().TrimEnd();

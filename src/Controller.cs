@@ -8,6 +8,9 @@ using UnityEngine;
 public class Controller : MonoBehaviour
 {
     public static Controller Instance;
+    /// <summary>
+    /// 1 while the first-play tutorial runs (GameEnums.IsInHelp, set by HelpPage).
+    /// </summary>
     public int isInHelp;
     public GameObject bullet;
     public AudioClip shotSound;
@@ -60,6 +63,7 @@ public class Controller : MonoBehaviour
 
     void Update()
     {
+        isInHelp = GameEnums.IsInHelp ? 1 : 0;
         GameStateHandler state = GameStateHandler.SharedInstance;
         statusText.text = "Time " + Mathf.CeilToInt(state.timeLeft) + "   Kills " + state.NoOfTargetAnimalsKilled + "/" + GameEnums.TargetList[GameEnums.CurrentLevelNo - 1];
         // The HUD rests while the bullet camera has the view.
@@ -167,8 +171,8 @@ public class Controller : MonoBehaviour
     {
         AudioSource.PlayClipAtPoint(shotSound, player.transform.position);
         RaycastHit hit;
-        // Only a living animal (its AnimalBehaviour goes when it dies) gets the action bullet.
-        if (!Physics.Raycast(mainCam.transform.position, mainCam.transform.forward, out hit) || !hit.collider.GetComponentInParent<AnimalBehaviour>())
+        // Only a living animal (its AnimalBehaviour goes when it dies) or a bonus level's wolf or eagle gets the action bullet.
+        if (!Physics.Raycast(mainCam.transform.position, mainCam.transform.forward, out hit) || !(hit.collider.GetComponentInParent<AnimalBehaviour>() || hit.collider.GetComponentInParent<AnimalBehaviour_Wolf_BonusLev>() || hit.collider.GetComponentInParent<AnimalBehaviour_Eagle>()))
         {
             return;
         }

@@ -31,6 +31,11 @@ public class GameStateHandler : MonoBehaviour
     /// </summary>
     List<string> kills = new List<string>();
     bool started, levelOver, levelWon;
+    /// <summary>
+    /// A bonus level (or a free-mode level, which is one) ends only when its time is up, on the
+    /// BonusComplete page; every kill counts there, and 500 more each.
+    /// </summary>
+    static bool Bonus { get { return GameEnums.isBonusLevel || GameEnums.IsFreeMode; } }
 
     void Awake()
     {
@@ -59,7 +64,14 @@ public class GameStateHandler : MonoBehaviour
         if (timeLeft <= 0)
         {
             timeLeft = 0;
-            LevelFailed();
+            if (Bonus)
+            {
+                LevelComplete();
+            }
+            else
+            {
+                LevelFailed();
+            }
         }
     }
 
@@ -73,7 +85,7 @@ public class GameStateHandler : MonoBehaviour
         kills.Add(initialHit.collider.transform.root.name + " " + hitType);
         int type = System.Array.IndexOf(shotTypes, hitType);
         string[] required = GameEnums.requiredClassOfHits[GameEnums.CurrentLevelNo - 1].Split('-');
-        if (type < 0 || validShots[type] >= int.Parse(required[type]))
+        if (type < 0 || !Bonus && validShots[type] >= int.Parse(required[type]))
         {
             return false;
         }
@@ -87,6 +99,10 @@ public class GameStateHandler : MonoBehaviour
     /// </summary>
     public void CheckIfLevelCanBePlayedFurther()
     {
+        if (Bonus)
+        {
+            return;
+        }
         int target = GameEnums.TargetList[GameEnums.CurrentLevelNo - 1];
         if (NoOfTargetAnimalsKilled >= target)
         {
@@ -116,12 +132,13 @@ public class GameStateHandler : MonoBehaviour
             return;
         }
         levelOver = true;
-        levelWon = true;
+        // Free mode plays a bonus level out of turn, so it opens no level.
+        levelWon = !GameEnums.IsFreeMode;
         GameEnums.headShotBonus = validShots[0] * headShotValue;
         GameEnums.bodyShotBonus = validShots[1] * bodyShotValue;
         GameEnums.legShotBonus = validShots[2] * legShotValue;
         GameEnums.timeBonus = (int)timeLeft * secondValue;
-        GameEnums.totalScore = GameEnums.headShotBonus + GameEnums.bodyShotBonus + GameEnums.legShotBonus + GameEnums.timeBonus + GameEnums.rewardMoney;
+        GameEnums.totalScore = GameEnums.headShotBonus + GameEnums.bodyShotBonus + GameEnums.legShotBonus + GameEnums.timeBonus + GameEnums.rewardMoney + (Bonus ? NoOfTargetAnimalsKilled * 500 : 0);
         PlayerPrefs.SetInt(GameEnums.moneyInTheBank, PlayerPrefs.GetInt(GameEnums.moneyInTheBank) + (int)GameEnums.totalScore);
         SaveKills(GameEnums.totalAnimalsKilled, "", "");
         SaveKills(GameEnums.totalHeadshots, "", " Head");
@@ -132,7 +149,7 @@ public class GameStateHandler : MonoBehaviour
         SaveKills(GameEnums.totalFoxesKilledWithHeadShots, "Fox", " Head");
         SaveKills(GameEnums.totalBearsAndZebrasKilled, "Bear Zebra", "");
         SaveKills(GameEnums.totalGoatsAndSheepsKilled, "Goat Sheep", "");
-        StartCoroutine(OpenPage("LevelComplete"));
+        StartCoroutine(OpenPage(Bonus ? "BonusComplete" : "LevelComplete"));
     }
 
     /// <summary>

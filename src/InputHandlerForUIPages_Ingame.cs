@@ -91,6 +91,11 @@ public class InputHandlerForUIPages_Ingame : MonoBehaviour
             LevelCompletePage page = GetComponentInChildren<LevelCompletePage>();
             page.StartCoroutine(page.SetAllScoreTexts());
         }
+        else if (pageName == "BonusComplete")
+        {
+            BonusCompletePage page = GetComponentInChildren<BonusCompletePage>();
+            page.StartCoroutine(page.SetAllScoreTexts());
+        }
         else if (pageName == "LevelFail")
         {
             GetComponentInChildren<LevelFailPage>().SetAllScoreTexts();

@@ -191,7 +191,6 @@ namespace Tests
         {
             Game.Start(null);
             PlayerPrefs.SetInt(GameEnums.environmentPurched, 2);
-            Engine.RegisterScene("Loading", () => { });
             GameObject[] npcs = null;
             GameObject trap = null, player = null, crate = null, arrow = null;
             GUITexture[] g = null;

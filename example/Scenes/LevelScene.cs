@@ -160,6 +160,8 @@ namespace Example.Scenes
             var platform = Make.Obj("Platform");
             platform.transform.position = new Vector3(0, 5, 90);
             Make.Add<PlatformMover>(platform);
+            LevelExtras.Add(level, ui, hud);
+            LevelOdds.Add(ui, hud, blood);
         }
 
         /// <summary>An animal as its prefab holds it: the behaviour, agent, animation and sound, the panning intro camera,

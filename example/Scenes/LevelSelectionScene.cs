@@ -7,7 +7,7 @@ namespace Example.Scenes
     /// <summary>
     /// The level selection map: Level_1..Level_100 buttons (sprite + 2D collider, each with its LevN animal sprite) seen by
     /// the orthographic "Main Camera" that CameraMoverHandler drags, the mission popup parts, bank texts, store/back/free-mode
-    /// buttons, the bird waypoints, and the energy and level bars.
+    /// buttons, the bird waypoints, the energy and level bars, and the music (LevelController).
     /// </summary>
     public static class LevelSelectionScene
     {
@@ -22,6 +22,9 @@ namespace Example.Scenes
             var root = Make.Obj("LevelSelectionPage");
             var page = Make.Add<LevelSelectionPage>(root);
             Make.Add<XMLLoader>(root);
+            var music = Make.Obj("LevelController");
+            Make.Add<AudioSource>(music, a => a.clip = Make.Clip("LevelSelectionBg"));
+            Make.Add<LevelController>(music);
             GUITexture Ui(string name, float vx, float vy, float w, float h) => MenuScene.Btn(name, root, vx, vy, w, h);
             Ui("blackBg", 0, 0, 1280, 800);
             Ui("PopUp", 0.25f, 0.2f, 640, 480);

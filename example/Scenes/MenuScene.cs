@@ -35,6 +35,8 @@ namespace Example.Scenes
             Make.Add<AudioSource>(title, s => s.clip = Make.Clip("StartGame"));
             Make.Add<callgameStart>(title, c => { c.aText = startText.gameObject; c.glow = Btn("Glow", title, 0.35f, 0.2f, 380, 80, false).gameObject; c.hunterShineBgOn = shine; });
 
+            Backdrop(title);
+
             var menu = Make.Obj("Menu", ui, active: false);
             Make.Add<MenuPage>(menu, m => m.energyBarAnim = energyBarAnim);
             var play = Make.Obj("Play_Btn_Menu", menu);
@@ -42,6 +44,10 @@ namespace Example.Scenes
             Make.Add<SpriteRenderer>(play);
             Make.Box(play, new Vector3(2, 1, 0.2f));
             Make.Add<ButtonScalingAnimation>(play);
+            var pulse = Make.Add<Animation>(play, a => { a.clip = new AnimationClip { name = "PlayBtnPulse" }; a.wrapMode = WrapMode.Loop; });
+            pulse.AddState("PlayBtnPulse", 1.5f);
+            pulse.AddEvent("PlayBtnPulse", 1, "Ping");
+            Make.Add<PlayBtnPingPongScript>(play);
             Make.GuiText("Coins_Text", "0", 0.85f, 0.95f, menu);
             Bars(menu, play, Btn("Store_Btn_Menu", menu, 0.05f, 0.05f, 128, 128).gameObject, Btn("Achievement_Btn_Menu", menu, 0.2f, 0.05f, 128, 128).gameObject,
                 Btn("Settings_Btn_Menu", menu, 0.85f, 0.05f, 128, 128).gameObject);
@@ -52,6 +58,54 @@ namespace Example.Scenes
             Btn("Sound_Btn_Settings", settings, 0.45f, 0.45f, 128, 128).texture = Make.Tex("Sound_On");
 
             handler.pages = new[] { title, menu, settings };
+        }
+
+        /// <summary>
+        /// The 3D backdrop behind the title and menu pages: the intro clip whose events bring on the menu animals (AnimalHandlerUI;
+        /// its titles are on the title page), the runners (AnimalBehaviour_UI) and their escape points, the clouds and the lightning.
+        /// </summary>
+        static void Backdrop(GameObject title)
+        {
+            var intro = Make.Obj("MenuAnimals");
+            Make.Add<AudioSource>(intro);
+            var clip = Make.Add<Animation>(intro, a => a.clip = new AnimationClip { name = "MenuIntro" });
+            clip.AddEvent("MenuIntro", 2, "ActivateLionGoat");
+            clip.AddEvent("MenuIntro", 3, "ActivateFoxes");
+            clip.AddEvent("MenuIntro", 4, "ActivateStag");
+            clip.AddEvent("MenuIntro", 7, "DeactivateStag");
+            Transform Point(string name, float x) { var p = Make.Obj(name); p.transform.position = new Vector3(x, -3, 10); return p.transform; }
+            Transform left = Point("EscapePointLeft", -20), right = Point("EscapePointRight", 20);
+            GameObject Runner(string name, float x, float z)
+            {
+                var a = Make.Obj(name, active: false);
+                a.transform.position = new Vector3(x, -3, z);
+                Make.Add<NavMeshAgent>(a);
+                Make.Add<Animation>(a);
+                Make.Add<SkinnedMeshRenderer>(a);
+                Make.Add<AnimalBehaviour_UI>(a, b => b.escapePoint = x < 0 ? right : left);
+                return a;
+            }
+            Make.Add<AnimalHandlerUI>(intro, h =>
+            {
+                h.title = new[] { Btn("Title1", title, 0.3f, 0.75f, 180, 120, false), Btn("Title2", title, 0.45f, 0.75f, 180, 120, false), Btn("Title3", title, 0.6f, 0.75f, 180, 120, false) }.Select(t => t.gameObject).ToArray();
+                h.lionGoat = new[] { Runner("Lion", -18, 10), Runner("Goat", 18, 10) };
+                h.Foxes = new[] { Runner("Fox1", -18, 10), Runner("Fox2", 18, 10) };
+                h.stag = Runner("Stag", -18, 10);
+            });
+
+            for (int i = 0; i < 3; i++)
+            {
+                var cloud = Make.Obj("Cloud" + (i + 1));
+                cloud.transform.position = new Vector3(2 + 9 * i, 9, 20);
+                Make.Add<MeshRenderer>(cloud);
+                Make.Add<cloudMovement>(cloud);
+            }
+            var flash = Make.Obj("LightningFlash", active: false);
+            flash.transform.position = new Vector3(0, 40, 200);
+            Make.Add<MeshRenderer>(flash);
+            var sky = Make.Obj("Lightning");
+            Make.Add<AudioSource>(sky);
+            Make.Add<LightningScript>(sky, l => { l.light = flash; l.thunderSound = Make.Clip("Thunder"); });
         }
 
         /// <summary>A GUITexture at viewport (vx, vy) with its size in the inset, as the pages' ResplutionIndependent lays it out.</summary>

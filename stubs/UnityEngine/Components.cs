@@ -79,7 +79,7 @@ namespace UnityEngine
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         internal readonly List<AnimEvent> events = new List<AnimEvent>();
-        static readonly List<(Behaviour src, string method, object arg, float at)> scheduled = new List<(Behaviour, string, object, float)>();
+        static readonly List<(Behaviour src, string method, object arg, float at, string state, float started)> scheduled = new List<(Behaviour, string, object, float, string, float)>();
         public AnimationClip clip;
         public bool playAutomatically = true, animatePhysics;
         public WrapMode wrapMode;
@@ -138,7 +138,7 @@ namespace UnityEngine
         internal static void Fire(List<AnimEvent> list, string trigger, int? value, Behaviour src)
         {
             foreach (var e in list.Where(e => e.trigger == trigger && (e.value == null || e.value == value)))
-                scheduled.Add((src, e.method, e.arg, Time.time + e.delay));
+                scheduled.Add((src, e.method, e.arg, Time.time + e.delay, trigger, Time.time));
         }
         internal static void FireEvents()
         {
@@ -147,6 +147,9 @@ namespace UnityEngine
                 scheduled.Remove(s);
                 // A disabled Animator/Animation does not play, so its clips' events do not fire.
                 if (s.src && s.src.isActiveAndEnabled) s.src.gameObject.SendMessage(s.method, s.arg, SendMessageOptions.DontRequireReceiver);
+                // A looping clip that is still playing (not replayed since) reaches its events again each cycle.
+                if (s.src is Animation an && an.isActiveAndEnabled && an.current == s.state && an.startedAt == s.started && (an[s.state].wrapMode != WrapMode.Default ? an[s.state].wrapMode : an.wrapMode) == WrapMode.Loop)
+                    scheduled.Add(s with { at = s.at + an[s.state].length / Math.Abs(an[s.state].speed == 0 ? 1 : an[s.state].speed) });
             }
         }
         internal static void ClearEvents() => scheduled.Clear();
