@@ -77,7 +77,8 @@ public class GameStateHandler : MonoBehaviour
 
     /// <summary>
     /// Asked once by each animal that dies: the kill counts when its shot type (hitType) is one of
-    /// the level's HitTypeRequired ("head-body-legs" counts) still wanted.
+    /// the level's HitTypeRequired ("head-body-legs" counts) still wanted; on a bonus level every
+    /// kill counts.
     /// </summary>
     public bool CheckIfValidShotType()
     {
