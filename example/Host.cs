@@ -86,7 +86,9 @@ namespace Example
                         Engine.Run(float.Parse(parts[1], CultureInfo.InvariantCulture)); return "";
                     case "show": return Show();
                     case "prefs": return string.Join("\n", PlayerPrefs.All().Select(p => $"{p.Key} = {p.Value}"));
-                    case "add": return Add(parts[1], parts.Length > 2 ? string.Join(" ", parts.Skip(2)) : null);
+                    case "add":
+                        var named = string.Join(" ", parts.Skip(2).Where(p => !p.Contains('=')));
+                        return Add(parts[1], named.Length > 0 ? named : null, parts.Skip(2).Where(p => p.Contains('=')).ToArray());
                     default: return "unknown command: " + parts[0] + " (click NAME | click X Y | drag X1 Y1 X2 Y2 | key KEYCODE | wait SECONDS | show | prefs | add TYPE [OBJECT])";
                 }
             }
@@ -165,15 +167,59 @@ namespace Example
             return sb.ToString().TrimEnd();
         }
 
-        static string Add(string typeName, string objectName)
+        /// <summary>
+        /// Puts a script on an object as the editor would: its serialized fields as Unity leaves them (empty arrays and
+        /// strings, a blank placeholder for art and sound), then FIELD=VALUE settings (a number, word, or the name of a
+        /// scene object; names joined by commas for an array), all before its Awake.
+        /// </summary>
+        static string Add(string typeName, string objectName, string[] settings)
         {
             var type = Engine.FindType(typeName);
             if (type == null || !typeof(Component).IsAssignableFrom(type)) return "no script named " + typeName;
             var go = objectName == null ? null : Engine.SceneObjects().FirstOrDefault(g => g.name == objectName);
-            go ??= new GameObject(objectName ?? typeName);
-            go.AddComponent(type);
+            string error = null;
+            Engine.Build(() =>
+            {
+                go ??= new GameObject(objectName ?? typeName);
+                var script = go.AddComponent(type);
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.GetValue(script) != null) continue;
+                    if (f.FieldType.IsArray) f.SetValue(script, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                    else if (f.FieldType == typeof(string)) f.SetValue(script, "");
+                    else if (Placeholder(f.FieldType)) f.SetValue(script, Resources.Load(f.Name, f.FieldType));
+                }
+                foreach (var setting in settings)
+                {
+                    var pair = setting.Split('=', 2);
+                    var field = type.GetField(pair[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (field == null) { error = "no field " + pair[0]; continue; }
+                    field.SetValue(script, Value(field.FieldType, pair[1]));
+                }
+            });
             Engine.Step();
-            return $"added {typeName} to {go.name}";
+            return error ?? $"added {typeName} to {go.name}";
+        }
+
+        static bool Placeholder(Type t) => typeof(Texture).IsAssignableFrom(t) || t == typeof(AudioClip) || t == typeof(GUISkin) || t == typeof(Material) || t == typeof(Font) || t == typeof(Sprite);
+
+        static object Value(Type t, string text)
+        {
+            if (t.IsArray)
+            {
+                var names = text.Split(',');
+                var a = Array.CreateInstance(t.GetElementType(), names.Length);
+                for (int i = 0; i < names.Length; i++) a.SetValue(Value(t.GetElementType(), names[i]), i);
+                return a;
+            }
+            if (typeof(UnityEngine.Object).IsAssignableFrom(t) && !Placeholder(t))
+            {
+                var go = Engine.SceneObjects().FirstOrDefault(g => g.name == text) ?? throw new ArgumentException("no object " + text);
+                return t == typeof(GameObject) ? go : go.GetComponent(t) ?? throw new ArgumentException(text + " has no " + t.Name);
+            }
+            if (Placeholder(t)) return Resources.Load(text, t);
+            if (t.IsEnum) return Enum.Parse(t, text, true);
+            return Convert.ChangeType(text, t, CultureInfo.InvariantCulture);
         }
     }
 }
