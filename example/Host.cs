@@ -150,8 +150,14 @@ namespace Example
                 sb.AppendLine($"text {t.name}: {t.text}");
             foreach (var t in live.SelectMany(g => g.GetComponents<TextMesh>()))
                 sb.AppendLine($"text {t.name}: {t.text}");
-            var textures = live.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled).Select(t => t.name).ToList();
-            if (textures.Count > 0) sb.AppendLine("textures: " + string.Join(", ", textures));
+            var textures = live.SelectMany(g => g.GetComponents<GUITexture>()).Where(t => t.enabled && t.color.a > 0)
+                .Select(t => (t.name, art: t.texture == null || t.texture.name == t.name ? "" : $" [{t.texture.name}]", r: t.GetScreenRect()))
+                .Where(t => t.r.xMax > 0 && t.r.x < Screen.width && t.r.yMax > 0 && t.r.y < Screen.height)
+                .Select(t => $"{t.name}{t.art} ({t.r.x:F0}, {Screen.height - t.r.yMax:F0}, {t.r.width:F0}x{t.r.height:F0})").ToList();
+            if (textures.Count > 0) sb.AppendLine("textures on screen: " + string.Join(", ", textures));
+            var images = live.SelectMany(g => g.GetComponents<UnityEngine.UI.Image>()).Where(i => i.enabled)
+                .Select(i => i.name + (i.fillAmount < 1 ? $" (fill {i.fillAmount:0.##})" : "")).ToList();
+            if (images.Count > 0) sb.AppendLine("images: " + string.Join(", ", images));
             bool Hit(GameObject g) => g.GetComponent<Collider>() != null && g.GetComponent<Collider>().enabled || g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled;
             List<string> OnScreen(Func<GameObject, bool> which) => live.Where(which)
                 .Select(g => (g, at: ScreenPoint(g))).Where(c => c.at != null && c.at.Value.x >= 0 && c.at.Value.x <= Screen.width && c.at.Value.y >= 0 && c.at.Value.y <= Screen.height)

@@ -149,7 +149,7 @@ public class AnimalBehaviour : MonoBehaviour
         {
             Freeze();
         }
-        else if (myState == States.Freeze && GameEnums.TargetHited)
+        else if (myState == States.Freeze && (GameEnums.TargetHited || !GameEnums.ActionBulletInPlay))
         {
             UnFreeze();
         }

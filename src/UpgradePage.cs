@@ -122,6 +122,13 @@ public class UpgradePage : MonoBehaviour
 		
         UnlockedGuns = PlayerPrefs.GetInt(GameEnums.unlockdGuns);
         UnlockedLevels = PlayerPrefs.GetInt(GameEnums.LevelsUnlocked);
+		// The flags RebuildAchievementString saved, so each achievement is granted once and the
+		// next save keeps the earlier ones.
+		achievements = PlayerPrefs.GetString(GameEnums.achievements);
+		string[] achievedFlags = achievements.Split('-');
+		for (int i = 0; i < achievedFlags.Length; i++) {
+			achievementsIntArray[i] = int.Parse(achievedFlags[i]);
+		}
 		
 		goldInTheBank = GameObject.Find("Gold_Text").GetComponent<GUIText>();
         goldInTheBank.fontSize = Mathf.RoundToInt (0.018f * Screen.width);

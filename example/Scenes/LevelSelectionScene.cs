@@ -69,7 +69,7 @@ namespace Example.Scenes
                 page.birdPos[i] = Make.Obj("birdPos" + (i + 1));
                 page.birdPos[i].transform.position = new Vector3(-8 + i * 10, i % 2 == 0 ? 3.5f : 4.5f, 0);
             }
-            for (int i = 1; i <= 2; i++) Make.Add<EagleMovement>(Make.Obj("Eagle" + i)).transform.position = new Vector3(i * 4, 4, 0);
+            for (int i = 1; i <= 2; i++) Make.Add<EagleMovement>(Make.Add<SpriteRenderer>(Make.Obj("Eagle" + i)).gameObject).transform.position = new Vector3(i * 4, 4, 0);
             MenuScene.Bars(root, buttons.Select(b => b.gameObject).ToArray());
         }
 

@@ -44,6 +44,7 @@ namespace Example.Scenes
                 slot.transform.position = new Vector3(i * 8, 0, -6);
                 var gun = page.guns[i] = camScript.guns[i] = Make.Obj("Sniper" + (i + 1));
                 gun.transform.position = new Vector3(i * 8, 0, 0);
+                Make.Add<MeshRenderer>(gun); // the model
                 Make.Add<Animator>(gun, a => { a.defaultState = "GunIn"; a.AddEvent("GunIn", 1f, "upDownMove"); a.enabled = false; });
                 Make.Add<RotateMe>(gun, r => r.enabled = false);
                 Make.Add<UpDownGun>(gun);

@@ -173,11 +173,13 @@ namespace UnityEngine
         public static bool changed { get; set; }
         public static string tooltip { get; set; } = "";
 
-        internal static void Reset() { groups.Clear(); groupRects.Clear(); Drawn.Clear(); matrix = Matrix4x4.identity; depth = 0; enabled = true; color = Color.white; }
+        internal static void Reset() { groups.Clear(); groupRects.Clear(); Drawn.Clear(); matrix = Matrix4x4.identity; depth = 0; enabled = true; color = Color.white; hotControl = 0; }
         internal static void BeginFrame()
         {
             Drawn.Clear();
             groups.Clear(); groupRects.Clear(); matrix = Matrix4x4.identity; enabled = true; color = Color.white;
+            controlId = 0;
+            if (Input.GetMouseButtonDown(0) || !Input.GetMouseButton(0) && !Input.GetMouseButtonUp(0)) hotControl = 0;
         }
 
         static Vector2 Offset => groups.Count == 0 ? Vector2.zero : groups.Peek();
@@ -188,28 +190,37 @@ namespace UnityEngine
             var b = m.MultiplyPoint3x4(new Vector3(r.xMax + o.x, r.yMax + o.y, 0));
             return new Rect(a.x, a.y, b.x - a.x, b.y - a.y);
         }
+        static Rect Clip(Rect sr)
+        {
+            if (groupRects.Count == 0) return sr;
+            var p = groupRects.Peek(); float x = Math.Max(sr.x, p.x), y = Math.Max(sr.y, p.y);
+            return new Rect(x, y, Math.Min(sr.xMax, p.xMax) - x, Math.Min(sr.yMax, p.yMax) - y);
+        }
+        /// <summary>Records the part of the rect its groups leave visible; nothing if they clip it all.</summary>
         static void Record(string kind, Rect r, string content)
         {
-            var sr = ToScreen(r);
-            Drawn.Add(new GuiDraw { kind = kind, rect = sr, content = content });
+            var sr = Clip(ToScreen(r));
+            if (sr.width > 0 && sr.height > 0) Drawn.Add(new GuiDraw { kind = kind, rect = sr, content = content });
         }
-        /// <summary>True on the frame the mouse is released over the rect, after groups and GUI.matrix (GUI y grows downwards).</summary>
+        /// <summary>Control ids as Unity numbers them (in drawing order each frame); the hot control is the one the press went down on.</summary>
+        static int controlId, hotControl;
+        /// <summary>True on the frame the mouse is released over the rect, after groups and GUI.matrix (GUI y grows downwards),
+        /// if the press went down on this control too (a press elsewhere, or in the scene before, clicks nothing).</summary>
         static bool Clicked(Rect r)
         {
-            if (!enabled || !Input.GetMouseButtonUp(0)) return false;
+            int id = ++controlId;
+            if (!enabled) return false;
             var mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-            var sr = ToScreen(r);
-            if (groupRects.Count > 0 && !groupRects.Peek().Contains(mouse)) return false;
-            return sr.Contains(mouse);
+            bool over = Clip(ToScreen(r)).Contains(mouse);
+            if (over && hotControl == 0 && Input.GetMouseButtonDown(0)) hotControl = id;
+            return over && hotControl == id && Input.GetMouseButtonUp(0);
         }
         static string Name(Texture t) => t == null ? "(none)" : t.name;
 
         /// <summary>A group clips to itself and to the groups around it.</summary>
         public static void BeginGroup(Rect r)
         {
-            var sr = ToScreen(r);
-            if (groupRects.Count > 0) { var p = groupRects.Peek(); float x = Math.Max(sr.x, p.x), y = Math.Max(sr.y, p.y); sr = new Rect(x, y, Math.Min(sr.xMax, p.xMax) - x, Math.Min(sr.yMax, p.yMax) - y); }
-            groupRects.Push(sr); groups.Push(Offset + r.position);
+            groupRects.Push(Clip(ToScreen(r))); groups.Push(Offset + r.position);
         }
         public static void BeginGroup(Rect r, GUIStyle s) => BeginGroup(r);
         public static void BeginGroup(Rect r, Texture t) { DrawTexture(r, t); BeginGroup(r); }
