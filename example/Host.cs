@@ -92,7 +92,7 @@ namespace Example
                     default: return "unknown command: " + parts[0] + " (click NAME | click X Y | drag X1 Y1 X2 Y2 | key KEYCODE | wait SECONDS | show | prefs | add TYPE [OBJECT])";
                 }
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException || e is InvalidCastException)
             {
                 return "bad command: " + line;
             }

@@ -149,6 +149,7 @@ public class AnimalBehaviour : MonoBehaviour
         {
             Freeze();
         }
+        // The cameras clear TargetHited together with ActionBulletInPlay, so the end of the shot unfreezes too.
         else if (myState == States.Freeze && (GameEnums.TargetHited || !GameEnums.ActionBulletInPlay))
         {
             UnFreeze();

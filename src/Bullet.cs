@@ -56,6 +56,9 @@ public class Bullet : MonoBehaviour {
 
 	void Update ()
 	{
+		// A target removed in flight (an eagle's lifetime, a wolf at its escape point) ends the shot as a miss.
+		if (!target)
+			TargetMissed();
 		if (!target || !actionCamera || hited)
 			return;
 		cam.distance = Mathf.Lerp(cam.distance,nDistance,3.0f*Time.deltaTime);
@@ -114,7 +117,6 @@ public class Bullet : MonoBehaviour {
 	{
 		print("TargetMissed");
 		
-		cam.TargetHited(target.gameObject);
 		cam.ResetParent();
 		GameEnums.TargetHited=true;
 		Time.timeScale=1.0f;

@@ -60,6 +60,11 @@ public class GameStateHandler : MonoBehaviour
             // The reward the level popup shows: 200 a target and 100 a level number.
             GameEnums.rewardMoney = GameEnums.TargetList[GameEnums.CurrentLevelNo - 1] * 200 + GameEnums.CurrentLevelNo * 100;
         }
+        // Wolves and eagles count their own kills; the saved totals take their kind and shot type from the shot.
+        if (NoOfTargetAnimalsKilled > kills.Count)
+        {
+            kills.Add(initialHit.collider.transform.root.name + " " + hitType);
+        }
         timeLeft -= Time.deltaTime;
         if (timeLeft <= 0)
         {

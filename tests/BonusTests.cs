@@ -109,6 +109,7 @@ namespace Tests
             Assert.EndsWith(" 1700", Text("Rewards_BC")); // 12 x 100 and 500 for the eagle
             Assert.EndsWith(" 1700", Text("Total_BC"));
             Assert.Equal(1700, PlayerPrefs.GetInt(GameEnums.moneyInTheBank));
+            Assert.Equal(1, PlayerPrefs.GetInt(GameEnums.totalBirdsKilled));
             Assert.Equal(2, PlayerPrefs.GetInt("levelBarCount"));
             Assert.False(Active("levelUpPopUp"));
             Game.Do("click NextLevel_Btn_BC", "wait 5");

@@ -126,9 +126,26 @@ namespace Tests
             Assert.NotNull(Game.Find("Blood(Clone)"));
             Game.Do("wait 3");
             Assert.False(GameEnums.ActionBulletInPlay);
+            Assert.All(Animals("Stag").Where(s => s.GetComponent<AnimalBehaviour>()), s => Assert.Equal(4, s.GetComponent<NavMeshAgent>().speed)); // the others run off
             Assert.True(Cam("Weapon Camera").enabled);
             Assert.False(Cam("ActionCam").enabled);
             Assert.Equal(Camera.main.transform, GameObject.FindGameObjectWithTag("ActionCam").transform.parent);
+        }
+
+        [Fact]
+        public void AShotWhoseTargetIsRemovedInFlightEndsAsAMiss()
+        {
+            Play(1);
+            ToGame();
+            var stag = Animals("Stag")[0];
+            Shoot(stag, "Body");
+            Game.Do("wait 0.5");
+            UnityEngine.Object.Destroy(stag); // as an eagle's lifetime or a wolf's escape point removes it
+            Game.Do("wait 0.2");
+            Assert.False(GameEnums.ActionBulletInPlay);
+            Assert.True(Cam("Weapon Camera").enabled && !Cam("ActionCam").enabled && Time.timeScale == 1);
+            Assert.Equal(Camera.main.transform, GameObject.FindGameObjectWithTag("ActionCam").transform.parent);
+            Assert.Empty(Engine.Errors);
         }
 
         [Fact]
