@@ -1,4 +1,5 @@
 using UnityEngine;
+using static Example.Scenes.LevelScene;
 
 namespace Example
 {
@@ -36,8 +37,8 @@ namespace Example
                 }
             BonusPage(ui.transform.Find("BonusComplete").gameObject);
 
-            var panel = Tex("TaskPanel", hud, 0.96f, 0.28f, 200, 160);
-            Make.Add<TaskInGamePage>(panel.gameObject, t => { t.g_Btn_Arrow = Tex("Btn_Arrow", panel.gameObject, 0.96f, 0.28f, 48, 48).gameObject; typeof(TaskInGamePage).GetField("g_Arrow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(t, new[] { Make.Tex("ArrowOpen"), Make.Tex("ArrowClose") }); });
+            var panel = Btn("TaskPanel", hud, 0.96f, 0.28f, 200, 160);
+            Make.Add<TaskInGamePage>(panel.gameObject, t => { t.g_Btn_Arrow = Btn("Btn_Arrow", panel.gameObject, 0.96f, 0.28f, 48, 48).gameObject; typeof(TaskInGamePage).GetField("g_Arrow", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(t, new[] { Make.Tex("ArrowOpen"), Make.Tex("ArrowClose") }); });
 
             if (level == 1) Tutorial(hud);
             else
@@ -46,7 +47,7 @@ namespace Example
                 var help = Make.Obj("InGameHelp", hud);
                 Make.Add<NewInGameHelp>(help, h => h.buttonHelp = System.Array.ConvertAll(hints, (n) =>
                 {
-                    var hint = Tex(n, null, 0.62f, n == "Zoom" ? 0.4f : n == "Shoot" ? 0.1f : 0.7f, 256, 64).gameObject;
+                    var hint = Btn(n, null, 0.62f, n == "Zoom" ? 0.4f : n == "Shoot" ? 0.1f : 0.7f, 256, 64).gameObject;
                     Make.Add<FadeMeOut>(hint, f => f.stayTime = 3);
                     return Engine.MarkAsset(hint);
                 }));
@@ -57,7 +58,7 @@ namespace Example
         /// the scope sprite camera sees; InGameHelp dims the view behind it.</summary>
         static void Tutorial(GameObject hud)
         {
-            var help = Tex("HelpPage", hud, 0, 0, 1280, 800).gameObject;
+            var help = Btn("HelpPage", hud, 0, 0, 1280, 800).gameObject;
             Make.Add<InGameHelp>(help);
             var scope = GameObject.Find("ScopeSpriteCam");
             var bar = Make.Obj("Bar", scope);
@@ -67,16 +68,16 @@ namespace Example
             GUITexture Hud(string name) => hud.transform.Find(name).GetComponent<GUITexture>();
             Make.Add<HelpPage>(help, h =>
             {
-                h.useTheArrows = Tex("UseTheArrows", help, 0.3f, 0.3f, 400, 80);
-                h.drag = Tex("Drag", help, 0.3f, 0.5f, 400, 80);
-                h.tapToZoom = Tex("TapToZoom", help, 0.55f, 0.4f, 300, 80);
-                h.slideTheHandle = Tex("SlideTheHandle", help, 0.4f, 0.6f, 300, 80);
-                h.tapToShoot = Tex("TapToShoot", help, 0.55f, 0.1f, 300, 80);
-                h.LeftArr_Glow = Tex("LeftArr_Glow", help, 0.02f, 0.06f, 128, 128);
-                h.RightArr_Glow = Tex("RightArr_Glow", help, 0.14f, 0.06f, 128, 128);
-                h.Hand = Tex("Hand", help, 0.5f, 0.5f, 96, 96);
-                h.zoom_Glow = Tex("Zoom_Glow", help, 0.86f, 0.36f, 128, 128);
-                h.shoot_Glow = Tex("Shoot_Glow", help, 0.86f, 0.06f, 128, 128);
+                h.useTheArrows = Btn("UseTheArrows", help, 0.3f, 0.3f, 400, 80);
+                h.drag = Btn("Drag", help, 0.3f, 0.5f, 400, 80);
+                h.tapToZoom = Btn("TapToZoom", help, 0.55f, 0.4f, 300, 80);
+                h.slideTheHandle = Btn("SlideTheHandle", help, 0.4f, 0.6f, 300, 80);
+                h.tapToShoot = Btn("TapToShoot", help, 0.55f, 0.1f, 300, 80);
+                h.LeftArr_Glow = Btn("LeftArr_Glow", help, 0.02f, 0.06f, 128, 128);
+                h.RightArr_Glow = Btn("RightArr_Glow", help, 0.14f, 0.06f, 128, 128);
+                h.Hand = Btn("Hand", help, 0.5f, 0.5f, 96, 96);
+                h.zoom_Glow = Btn("Zoom_Glow", help, 0.86f, 0.36f, 128, 128);
+                h.shoot_Glow = Btn("Shoot_Glow", help, 0.86f, 0.06f, 128, 128);
                 h.blackScreen = Make.Add<SpriteRenderer>(Make.Obj("BlackScreen", help));
                 h.slide_Glow = Make.Add<SpriteRenderer>(Make.Obj("Slide_Glow", bar));
                 h.leftArrow = Hud("LeftArrow");
@@ -90,24 +91,15 @@ namespace Example
         /// <summary>The BonusComplete page: its lines, buttons, score effect anchors, level-up popup and level bar.</summary>
         static void BonusPage(GameObject page)
         {
-            string[] lines = { "HeadShotBonus", "BodyShotBonus", "LegShotBonus", "TimeBonus", "Rewards", "Total" };
-            for (int i = 0; i < lines.Length; i++)
-            {
-                Make.GuiText(lines[i] + "_BC", "", 0.35f, 0.75f - 0.07f * i, page);
-                Make.Obj(i < 5 ? "scoreEffectPos" + (i + 1) : "totalScoreEffect", page);
-            }
-            Make.GuiText("TargetText_BC", "", 0.35f, 0.85f, page);
-            Tex("NextLevel_Btn_BC", page, 0.75f, 0.05f, 192, 96);
-            Tex("Share_Btn_BC", page, 0.05f, 0.05f, 96, 96);
-            Tex("MG_Btn_BC", page, 0.15f, 0.05f, 96, 96);
+            ResultLines(page, "_BC");
             var popup = Make.Obj("levelUpPopUp", page);
             Make.Add<BonusCompletePage>(page, p =>
             {
                 p.scoreEffects = Engine.MarkAsset(Make.Obj("ScoreEffect"));
                 p.totalScoreEffect = Engine.MarkAsset(Make.Obj("TotalScoreEffect"));
                 p.levelUpPopUp = popup;
-                p.blackBg = Tex("blackBg", page, 0, 0, 1280, 800).gameObject;
-                p.closeBtn = Tex("closeBtn", page, 0.7f, 0.7f, 64, 64);
+                p.blackBg = Btn("blackBg", page, 0, 0, 1280, 800).gameObject;
+                p.closeBtn = Btn("closeBtn", page, 0.7f, 0.7f, 64, 64);
                 p.levelUpGold = Make.GuiText("levelUpGold", "", 0.45f, 0.55f, popup);
                 p.levelUpCash = Make.GuiText("levelUpCash", "", 0.45f, 0.45f, popup);
                 p.smallScoresSound = Make.Clip("SmallScore");
@@ -115,7 +107,7 @@ namespace Example
             });
             var bar = Make.Obj("LevelBar", page);
             Make.GuiText("lvNo", "", 0.3f, 0.22f, bar);
-            for (int i = 1; i <= 6; i++) Tex("levelbarfill" + i, bar, 0.32f + 0.05f * i, 0.2f, 60, 20);
+            for (int i = 1; i <= 6; i++) Btn("levelbarfill" + i, bar, 0.32f + 0.05f * i, 0.2f, 60, 20);
             Make.Add<levelBar>(bar);
         }
 
@@ -141,12 +133,5 @@ namespace Example
             return a;
         }
 
-        /// <summary>A GUITexture at viewport (vx, vy) sized w x h, as the pages lay it out.</summary>
-        static GUITexture Tex(string name, GameObject parent, float vx, float vy, float w, float h)
-        {
-            var t = Make.GuiTexture(name, 0, 0, w, h, parent);
-            t.transform.position = new Vector3(vx, vy, 1);
-            return t;
-        }
     }
 }

@@ -125,16 +125,7 @@ namespace Example.Scenes
                 p.smallScoresSound = Make.Clip("SmallScore");
                 p.totalSound = Make.Clip("TotalScore");
             });
-            string[] lines = { "HeadShotBonus", "BodyShotBonus", "LegShotBonus", "TimeBonus", "Rewards", "Total" };
-            for (int i = 0; i < lines.Length; i++)
-            {
-                Make.GuiText(lines[i] + "_LC", "", 0.35f, 0.75f - 0.07f * i, complete);
-                Make.Obj(i < 5 ? "scoreEffectPos" + (i + 1) : "totalScoreEffect", complete);
-            }
-            Make.GuiText("TargetText_LC", "", 0.35f, 0.85f, complete);
-            Btn("NextLevel_Btn_LC", complete, 0.75f, 0.05f, 192, 96);
-            Btn("Share_Btn_LC", complete, 0.05f, 0.05f, 96, 96);
-            Btn("MG_Btn_LC", complete, 0.15f, 0.05f, 96, 96);
+            ResultLines(complete, "_LC");
             var bar = Make.Obj("LevelBar", complete);
             Make.GuiText("lvNo", "", 0.3f, 0.22f, bar);
             for (int i = 1; i <= 6; i++) Btn("levelbarfill" + i, bar, 0.32f + 0.05f * i, 0.2f, 60, 20);
@@ -225,8 +216,23 @@ namespace Example.Scenes
             return c;
         }
 
+        /// <summary>A result page's score lines with their effect anchors, its mission text and its Next, Share and MG buttons.</summary>
+        internal static void ResultLines(GameObject page, string suffix)
+        {
+            string[] lines = { "HeadShotBonus", "BodyShotBonus", "LegShotBonus", "TimeBonus", "Rewards", "Total" };
+            for (int i = 0; i < lines.Length; i++)
+            {
+                Make.GuiText(lines[i] + suffix, "", 0.35f, 0.75f - 0.07f * i, page);
+                Make.Obj(i < 5 ? "scoreEffectPos" + (i + 1) : "totalScoreEffect", page);
+            }
+            Make.GuiText("TargetText" + suffix, "", 0.35f, 0.85f, page);
+            Btn("NextLevel_Btn" + suffix, page, 0.75f, 0.05f, 192, 96);
+            Btn("Share_Btn" + suffix, page, 0.05f, 0.05f, 96, 96);
+            Btn("MG_Btn" + suffix, page, 0.15f, 0.05f, 96, 96);
+        }
+
         /// <summary>A GUITexture at viewport (vx, vy) with its size in the inset, as the pages' ResplutionIndependent lays it out.</summary>
-        static GUITexture Btn(string name, GameObject parent, float vx, float vy, float w = 128, float h = 128)
+        internal static GUITexture Btn(string name, GameObject parent, float vx, float vy, float w = 128, float h = 128)
         {
             var t = Make.GuiTexture(name, 0, 0, w, h, parent);
             t.transform.position = new Vector3(vx, vy, 1);
