@@ -14,9 +14,7 @@ namespace UnityEngine
         public static float volume { get; set; } = 1;
         public static bool pause { get; set; }
     }
-    public class AudioListenerComponent : Behaviour { }
 
-    public enum AudioRolloffMode { Logarithmic, Linear, Custom }
 
     /// <summary>Nothing sounds: every play is recorded in AudioSource.Played (clip names) for the host and tests.</summary>
     public class AudioSource : Behaviour
@@ -25,18 +23,14 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1, pitch = 1, minDistance = 1, maxDistance = 500, spatialBlend, panStereo, dopplerLevel = 1;
         public bool loop, mute, playOnAwake = true, ignoreListenerVolume, bypassEffects;
-        public int priority = 128;
-        public AudioRolloffMode rolloffMode;
         float startedAt = -1;
         public bool isPlaying => startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length);
         public float time { get => startedAt < 0 ? 0 : Time.time - startedAt; set { } }
         static void Record(AudioClip c) { if (c != null) Played.Add(c.name); }
         public void Play() { startedAt = Time.time; Record(clip); }
         public void Play(ulong delay) => Play();
-        public void PlayDelayed(float d) => Play();
         public void Stop() { startedAt = -1; }
         public void Pause() { startedAt = -1; }
-        public void UnPause() { startedAt = Time.time; }
         public void PlayOneShot(AudioClip c) => Record(c);
         public void PlayOneShot(AudioClip c, float volumeScale) => Record(c);
         public static void PlayClipAtPoint(AudioClip c, Vector3 p) => Record(c);
@@ -46,14 +40,11 @@ namespace UnityEngine
     public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8 }
     public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
     public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
-    public enum AnimationBlendMode { Blend, Additive }
 
     public class AnimationClip : Object
     {
         public float length = 1;
         public WrapMode wrapMode;
-        public bool legacy = true;
-        public float frameRate = 30;
     }
 
     public class AnimationState
@@ -64,10 +55,7 @@ namespace UnityEngine
         public bool enabled;
         public WrapMode wrapMode;
         public int layer;
-        public AnimationBlendMode blendMode;
         public AnimationClip clip;
-        public float normalizedTime { get => length == 0 ? 0 : time / length; set => time = value * length; }
-        public float normalizedSpeed { get => length == 0 ? 0 : speed / length; set => speed = value * length; }
         public void AddMixingTransform(Transform t) { }
         public void AddMixingTransform(Transform t, bool recursive) { }
     }
@@ -100,10 +88,6 @@ namespace UnityEngine
             }
         }
         public IEnumerator GetEnumerator() => states.Values.ToList().GetEnumerator();
-        public int GetClipCount() => states.Count;
-        public void AddClip(AnimationClip c, string name) { var s = this[name]; s.clip = c; s.length = c.length; }
-        public void RemoveClip(string name) => states.Remove(name);
-        public AnimationClip GetClip(string name) => states.TryGetValue(name, out var s) ? s.clip : null;
         public string Current => current;
 
         public bool Play() => Play(clip?.name ?? states.Keys.FirstOrDefault());
@@ -124,7 +108,6 @@ namespace UnityEngine
         public void Stop(string name) { if (current == name) current = null; this[name].enabled = false; }
         public void Rewind() { startedAt = Time.time; }
         public void Rewind(string name) { if (current == name) startedAt = Time.time; }
-        public void Sample() { }
         bool Running(string name)
         {
             var s = this[name];
@@ -155,23 +138,13 @@ namespace UnityEngine
         internal static void ClearEvents() => scheduled.Clear();
     }
 
-    public class RuntimeAnimatorController : Object { }
-    public class Avatar : Object { }
-    public struct AnimatorStateInfo
-    {
-        public int nameHash; public float normalizedTime, length; internal string name;
-        public bool IsName(string n) => name == n || (name != null && name.EndsWith("." + n));
-    }
 
     /// <summary>Keeps its parameters and the state last played; events the host attaches fire when a parameter takes a value or a state plays.</summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         internal readonly List<AnimEvent> events = new List<AnimEvent>();
-        public RuntimeAnimatorController runtimeAnimatorController;
-        public Avatar avatar;
         public float speed = 1;
-        public bool applyRootMotion;
         public string CurrentState { get; private set; }
         /// <summary>Host side: the controller's default state; it plays (firing its events) each time the Animator is enabled on an active object, as Unity restarts the controller then.</summary>
         public string defaultState;
@@ -187,44 +160,25 @@ namespace UnityEngine
         public void SetFloat(string n, float v) { parameters[n] = v; }
         public void SetFloat(string n, float v, float damp, float dt) { parameters[n] = v; }
         public float GetFloat(string n) => parameters.TryGetValue(n, out var v) && v is float f ? f : 0;
-        public void SetBool(string n, bool v) { parameters[n] = v; Animation.Fire(events, n, v ? 1 : 0, this); }
-        public bool GetBool(string n) => parameters.TryGetValue(n, out var v) && v is bool b && b;
-        public void SetTrigger(string n) { parameters[n] = true; Animation.Fire(events, n, null, this); }
-        public void ResetTrigger(string n) { parameters.Remove(n); }
         public void Play(string state) { CurrentState = state; Animation.Fire(events, state, null, this); }
         public void Play(string state, int layer) => Play(state);
         public void Play(string state, int layer, float t) => Play(state);
         public void CrossFade(string state, float t) => Play(state);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { name = CurrentState, length = 1, normalizedTime = 1 };
-        public void Rebind() { }
         public void Update(float dt) { }
     }
 
-    public enum ObstacleAvoidanceType { NoObstacleAvoidance, LowQualityObstacleAvoidance, MedQualityObstacleAvoidance, GoodQualityObstacleAvoidance, HighQualityObstacleAvoidance }
 
     /// <summary>No nav mesh: the agent moves its transform straight towards the destination at speed, turning to face it.</summary>
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f, angularSpeed = 120, acceleration = 8, stoppingDistance, radius = 0.5f, height = 2, baseOffset;
         public bool autoBraking = true, updateRotation = true, updatePosition = true, autoRepath = true;
-        public ObstacleAvoidanceType obstacleAvoidanceType;
-        public int avoidancePriority = 50;
         Vector3 target; bool hasTarget, stopped;
         public Vector3 destination { get => hasTarget ? target : transform.position; set => SetDestination(value); }
         public bool SetDestination(Vector3 p) { target = p; hasTarget = true; return true; }
-        public bool isStopped { get => stopped; set => stopped = value; }
         public void Stop() { stopped = true; }
         public void Stop(bool stopUpdates) { stopped = true; }
-        public void Resume() { stopped = false; }
-        public void ResetPath() { hasTarget = false; }
-        public bool hasPath => hasTarget;
-        public bool pathPending => false;
-        public bool isOnNavMesh => true;
-        public float remainingDistance => hasTarget ? Vector3.Distance(Flat(transform.position), Flat(target)) : 0;
         public Vector3 velocity { get; set; }
-        public Vector3 desiredVelocity => velocity;
-        public Vector3 nextPosition { get => transform.position; set { } }
-        public bool Warp(Vector3 p) { transform.position = p; return true; }
         static Vector3 Flat(Vector3 v) => new Vector3(v.x, 0, v.z);
 
         internal static void MoveAll(float dt)
@@ -244,7 +198,6 @@ namespace UnityEngine
         }
     }
 
-    public class NavMeshObstacle : Behaviour { }
 
     public class Renderer : Component
     {
@@ -253,17 +206,12 @@ namespace UnityEngine
         public Material material { get => materials[0]; set => materials[0] = value; }
         public Material sharedMaterial { get => material; set => material = value; }
         public Material[] materials = { new Material() };
-        public Material[] sharedMaterials { get => materials; set => materials = value; }
         public bool castShadows, receiveShadows;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
-        public bool isVisible => on && gameObject.activeInHierarchy;
         public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
     public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
     public class ParticleRenderer : Renderer { }
-    public class LineRenderer : Renderer { public void SetPosition(int i, Vector3 p) { } public void SetVertexCount(int n) { } public void SetWidth(float a, float b) { } }
     public class TrailRenderer : Renderer { public float time = 1, startWidth = 1, endWidth; public bool autodestruct; }
     public class SpriteRenderer : Renderer
     {
@@ -276,27 +224,6 @@ namespace UnityEngine
     public enum LightType { Spot, Directional, Point }
     public class Light : Behaviour { public float intensity = 1, range = 10, spotAngle = 30; public Color color = Color.white; public LightType type; }
 
-    public class ParticleSystem : Component
-    {
-        bool playing;
-        public bool isPlaying => playing;
-        public bool loop = true, playOnAwake = true;
-        public float duration = 5, startSize = 1, startSpeed = 5, startLifetime = 5, emissionRate = 10;
-        public Color startColor = Color.white;
-        public bool enableEmission = true;
-        public void Play() { playing = true; }
-        public void Play(bool children) { playing = true; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void Clear() { }
-        public void Emit(int n) { }
-    }
     public class ParticleEmitter : Component { public bool emit = true; public float minSize, maxSize, minEnergy, maxEnergy, minEmission, maxEmission; public void Emit() { } public void ClearParticles() { } }
-    public class ParticleAnimator : Component { public bool autodestruct; }
-    public class Projector : Behaviour { }
     public class Skybox : Behaviour { public Material material; }
-    public class LensFlare : Behaviour { public float brightness; }
-    public class FlareLayer : Behaviour { }
-    public class GUILayer : Behaviour { }
-    public class Cloth : Component { }
 }

@@ -10,10 +10,8 @@ namespace UnityEngine
     {
         public virtual int width { get; set; } = 256;
         public virtual int height { get; set; } = 256;
-        public FilterMode filterMode { get; set; }
         public TextureWrapMode wrapMode { get; set; }
     }
-    public enum FilterMode { Point, Bilinear, Trilinear }
     public enum TextureWrapMode { Repeat, Clamp }
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
     public class Texture2D : Texture
@@ -21,11 +19,8 @@ namespace UnityEngine
         public Texture2D() { }
         public Texture2D(int w, int h) { width = w; height = h; }
         public Texture2D(int w, int h, TextureFormat f, bool mip) { width = w; height = h; }
-        public void SetPixel(int x, int y, Color c) { }
-        public Color GetPixel(int x, int y) => Color.white;
         public void Apply() { }
     }
-    public class RenderTexture : Texture { }
     public class Sprite : Object
     {
         public Rect rect => new Rect(0, 0, 100, 100);
@@ -41,17 +36,9 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public Color color { get; set; } = Color.white;
         public Texture mainTexture { get; set; }
-        public Vector2 mainTextureOffset { get; set; }
-        public Vector2 mainTextureScale { get; set; } = Vector2.one;
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
-        public void SetColor(string n, Color c) { props[n] = c; if (n == "_Color") color = c; }
-        public Color GetColor(string n) => props.TryGetValue(n, out var v) ? (Color)v : color;
         public void SetFloat(string n, float f) { props[n] = f; }
         public float GetFloat(string n) => props.TryGetValue(n, out var v) ? (float)v : 0;
-        public void SetTexture(string n, Texture t) { props[n] = t; if (n == "_MainTex") mainTexture = t; }
-        public Texture GetTexture(string n) => props.TryGetValue(n, out var v) ? (Texture)v : mainTexture;
-        public bool HasProperty(string n) => true;
-        public void SetTextureOffset(string n, Vector2 o) { mainTextureOffset = o; }
     }
     public class Font : Object { }
     public class Mesh : Object { public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one); }
@@ -81,7 +68,6 @@ namespace UnityEngine
         public Texture texture;
         public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
         public Rect pixelInset;
-        public int border;
         internal override Rect Inset => pixelInset;
     }
 
@@ -96,7 +82,6 @@ namespace UnityEngine
         public Vector2 pixelOffset;
         public TextAnchor anchor;
         public TextAlignment alignment;
-        public float lineSpacing = 1;
         public bool richText = true;
         internal override Rect Inset
         {
@@ -115,7 +100,6 @@ namespace UnityEngine
         public string text = "";
         public Color color = Color.white;
         public int fontSize;
-        public float characterSize = 1;
         public TextAnchor anchor;
         public TextAlignment alignment;
         public Font font;
@@ -141,9 +125,7 @@ namespace UnityEngine
         public static GUIStyle none => new GUIStyle();
         public int fontSize; public TextAnchor alignment; public FontStyle fontStyle; public Font font; public bool wordWrap; public bool richText;
         public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(), focused = new GUIStyleState();
-        public RectOffset padding = new RectOffset(), margin = new RectOffset(), border = new RectOffset();
         public float fixedWidth, fixedHeight; public bool stretchWidth, stretchHeight; public Vector2 contentOffset; public TextClipping clipping;
-        public Vector2 CalcSize(GUIContent c) => new Vector2((c.text?.Length ?? 0) * Math.Max(fontSize, 12) * 0.6f, Math.Max(fontSize, 12) * 1.2f);
     }
     public enum TextClipping { Overflow, Clip }
 
@@ -151,7 +133,6 @@ namespace UnityEngine
     {
         public GUIStyle box = new GUIStyle(), button = new GUIStyle(), label = new GUIStyle(), textField = new GUIStyle(), textArea = new GUIStyle(), window = new GUIStyle(), horizontalSlider = new GUIStyle(), horizontalSliderThumb = new GUIStyle(), verticalSlider = new GUIStyle(), verticalSliderThumb = new GUIStyle();
         public Font font;
-        public GUIStyle GetStyle(string n) => new GUIStyle();
     }
 
     /// <summary>What one OnGUI call drew (kind, rect in screen pixels, text or texture name).</summary>
@@ -168,9 +149,6 @@ namespace UnityEngine
         public static bool enabled { get; set; } = true;
         public static Color color { get; set; } = Color.white;
         public static Color backgroundColor { get; set; } = Color.white;
-        public static Color contentColor { get; set; } = Color.white;
-        public static GUISkin skin { get; set; } = new GUISkin();
-        public static bool changed { get; set; }
         public static string tooltip { get; set; } = "";
 
         internal static void Reset() { groups.Clear(); groupRects.Clear(); Drawn.Clear(); matrix = Matrix4x4.identity; depth = 0; enabled = true; color = Color.white; hotControl = 0; }
@@ -231,7 +209,6 @@ namespace UnityEngine
         public static void DrawTexture(Rect r, Texture t, ScaleMode m) => DrawTexture(r, t);
         public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend) => DrawTexture(r, t);
         public static void DrawTexture(Rect r, Texture t, ScaleMode m, bool alphaBlend, float imageAspect) => DrawTexture(r, t);
-        public static void DrawTextureWithTexCoords(Rect r, Texture t, Rect uv) => DrawTexture(r, t);
         public static void Label(Rect r, string text) => Record("Label", r, text);
         public static void Label(Rect r, string text, GUIStyle s) => Label(r, text);
         public static void Label(Rect r, Texture t) => Record("Label", r, Name(t));
@@ -255,45 +232,7 @@ namespace UnityEngine
         public static string TextField(Rect r, string text) { Record("TextField", r, text); return text; }
         public static string TextField(Rect r, string text, GUIStyle s) => TextField(r, text);
         public static bool Toggle(Rect r, bool value, string text) { Record("Toggle", r, text); return Clicked(r) ? !value : value; }
-        public static float HorizontalSlider(Rect r, float value, float min, float max)
-        {
-            Record("Slider", r, value.ToString("0.##"));
-            var sr = ToScreen(r); var mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-            if (enabled && Input.GetMouseButton(0) && sr.Contains(mouse)) return min + (max - min) * Mathf.Clamp01((mouse.x - sr.x) / sr.width);
-            return value;
-        }
-        public static float VerticalSlider(Rect r, float value, float top, float bottom)
-        {
-            Record("Slider", r, value.ToString("0.##"));
-            var sr = ToScreen(r); var mouse = new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y);
-            if (enabled && Input.GetMouseButton(0) && sr.Contains(mouse)) return top + (bottom - top) * Mathf.Clamp01((mouse.y - sr.y) / sr.height);
-            return value;
-        }
-        public static void Window(int id, Rect r, GUI.WindowFunction f, string title) { BeginGroup(r); f(id); EndGroup(); }
-        public delegate void WindowFunction(int id);
     }
 
-    public static class GUIUtility
-    {
-        public static Vector2 ScreenToGUIPoint(Vector2 p) => p;
-        public static Vector2 GUIToScreenPoint(Vector2 p) => p;
-        public static int hotControl { get; set; }
-    }
 
-    public static class GUILayout
-    {
-        public static void Label(string text, params GUILayoutOption[] o) => GUI.Label(new Rect(0, 0, 200, 20), text);
-        public static bool Button(string text, params GUILayoutOption[] o) => GUI.Button(new Rect(0, 0, 200, 20), text);
-        public static void BeginArea(Rect r) => GUI.BeginGroup(r);
-        public static void EndArea() => GUI.EndGroup();
-        public static void BeginHorizontal(params GUILayoutOption[] o) { }
-        public static void EndHorizontal() { }
-        public static void BeginVertical(params GUILayoutOption[] o) { }
-        public static void EndVertical() { }
-        public static void Space(float s) { }
-        public static void FlexibleSpace() { }
-        public static GUILayoutOption Width(float w) => new GUILayoutOption();
-        public static GUILayoutOption Height(float h) => new GUILayoutOption();
-    }
-    public class GUILayoutOption { }
 }

@@ -38,11 +38,6 @@ namespace UnityEngine
         static Touch[] touchList = new Touch[0];
         static GameObject mouseTarget;
 
-        public static bool multiTouchEnabled { get; set; }
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool touchSupported => true;
-        public static bool anyKey => held || keysHeld.Count > 0;
-        public static bool anyKeyDown => down || keysDown.Count > 0;
         public static Vector3 mousePosition => pos;
         public static Vector3 acceleration => new Vector3(0, 0, -1);
         public static int touchCount => touchList.Length;
@@ -52,13 +47,9 @@ namespace UnityEngine
         public static bool GetMouseButtonUp(int b) => b == 0 && up;
         public static bool GetMouseButton(int b) => b == 0 && (held || down);
         public static bool GetKeyDown(KeyCode k) => keysDown.Contains(k) || (k == KeyCode.Mouse0 && down);
-        public static bool GetKeyUp(KeyCode k) => keysUp.Contains(k) || (k == KeyCode.Mouse0 && up);
         public static bool GetKey(KeyCode k) => keysHeld.Contains(k) || keysDown.Contains(k) || (k == KeyCode.Mouse0 && held);
         public static bool GetKeyDown(string k) => Enum.TryParse(k, true, out KeyCode c) && GetKeyDown(c);
         public static bool GetKey(string k) => Enum.TryParse(k, true, out KeyCode c) && GetKey(c);
-        public static bool GetButtonDown(string b) => b == "Fire1" ? down : false;
-        public static bool GetButton(string b) => b == "Fire1" ? held : false;
-        public static bool GetButtonUp(string b) => b == "Fire1" ? up : false;
         public static float GetAxis(string axis) => axis switch
         {
             "Mouse X" => held ? delta.x * 0.1f : 0,
@@ -67,7 +58,6 @@ namespace UnityEngine
             "Vertical" => (GetKey(KeyCode.W) || GetKey(KeyCode.UpArrow) ? 1 : 0) - (GetKey(KeyCode.S) || GetKey(KeyCode.DownArrow) ? 1 : 0),
             _ => 0,
         };
-        public static float GetAxisRaw(string axis) => GetAxis(axis);
 
         // ---------- injection by the host (screen pixels, origin bottom left) ----------
         public static void Press(Vector2 p) { pos = p; held = true; pendDown = true; }

@@ -66,7 +66,6 @@ namespace UnityEngine
             hit = new RaycastHit { collider = this, distance = dist, point = ray.GetPoint(dist), normal = n };
             return true;
         }
-        public Vector3 ClosestPointOnBounds(Vector3 p) { var b = bounds; return Vector3.Max(b.min, Vector3.Min(b.max, p)); }
     }
     public class PhysicMaterial : Object { }
 
@@ -75,47 +74,17 @@ namespace UnityEngine
         public Vector3 center, size = Vector3.one;
         internal override Bounds LocalBox => new Bounds(center, size);
     }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center; public float radius = 0.5f;
-        internal override Bounds LocalBox => new Bounds(center, Vector3.one * radius * 2);
-        internal override bool Intersect(Ray ray, out float distance, out Vector3 normal)
-        {
-            var c = transform.TransformPoint(center); var s = transform.lossyScale;
-            float r = radius * Math.Max(Math.Abs(s.x), Math.Max(Math.Abs(s.y), Math.Abs(s.z)));
-            var oc = ray.origin - c; float b = Vector3.Dot(oc, ray.direction), q = oc.sqrMagnitude - r * r, disc = b * b - q;
-            distance = 0; normal = Vector3.zero;
-            if (disc < 0) return false;
-            float t = -b - (float)Math.Sqrt(disc); if (t < 0) t = -b + (float)Math.Sqrt(disc);
-            if (t < 0) return false;
-            distance = t; normal = (ray.GetPoint(t) - c).normalized; return true;
-        }
-    }
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center; public float radius = 0.5f, height = 2; public int direction = 1;
-        internal override Bounds LocalBox { get { var s = Vector3.one * radius * 2; s[direction] = Math.Max(height, radius * 2); return new Bounds(center, s); } }
-    }
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh; public bool convex;
-        internal override Bounds LocalBox => sharedMesh?.bounds ?? new Bounds(Vector3.zero, Vector3.one);
-    }
     public class CharacterController : Collider
     {
         public Vector3 center; public float radius = 0.5f, height = 2, slopeLimit = 45, stepOffset = 0.3f;
-        public bool isGrounded => true;
         public Vector3 velocity { get; private set; }
         internal override Bounds LocalBox => new Bounds(center, new Vector3(radius * 2, height, radius * 2));
         public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero; return CollisionFlags.None; }
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
     }
     public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
-    public enum RigidbodyConstraints { None = 0, FreezeRotation = 112, FreezeAll = 126 }
     public enum RigidbodyInterpolation { None, Interpolate, Extrapolate }
-    public enum CollisionDetectionMode { Discrete, Continuous, ContinuousDynamic }
 
     /// <summary>Moves its transform by its velocity each physics step; gravity pulls unless kinematic.</summary>
     public class Rigidbody : Component
@@ -123,9 +92,7 @@ namespace UnityEngine
         public Vector3 velocity, angularVelocity;
         public float mass = 1, drag, angularDrag = 0.05f;
         public bool useGravity = true, isKinematic, freezeRotation, detectCollisions = true;
-        public RigidbodyConstraints constraints;
         public RigidbodyInterpolation interpolation;
-        public CollisionDetectionMode collisionDetectionMode;
         public Vector3 position { get => transform.position; set => transform.position = value; }
         public Quaternion rotation { get => transform.rotation; set => transform.rotation = value; }
         public void AddForce(Vector3 f) => AddForce(f, ForceMode.Force);
@@ -135,13 +102,6 @@ namespace UnityEngine
             velocity += mode switch { ForceMode.Force => f / mass * Time.fixedDeltaTime, ForceMode.Acceleration => f * Time.fixedDeltaTime, ForceMode.Impulse => f / mass, _ => f };
         }
         public void AddForce(float x, float y, float z) => AddForce(new Vector3(x, y, z));
-        public void AddRelativeForce(Vector3 f) => AddForce(transform.TransformDirection(f));
-        public void AddTorque(Vector3 t) { }
-        public void AddExplosionForce(float force, Vector3 pos, float radius) { }
-        public void MovePosition(Vector3 p) => transform.position = p;
-        public void MoveRotation(Quaternion q) => transform.rotation = q;
-        public void Sleep() { velocity = Vector3.zero; }
-        public void WakeUp() { }
         internal void Step(float dt)
         {
             if (isKinematic) return;
@@ -158,8 +118,6 @@ namespace UnityEngine
         static readonly HashSet<(int, int)> ignoredLayers = new HashSet<(int, int)>();
         public static Vector3 gravity { get; set; } = new Vector3(0, -9.81f, 0);
         public const int DefaultRaycastLayers = ~4;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
 
         static IEnumerable<Collider> Live() => colliders.Where(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy && !c.gameObject.isAsset).ToList();
 
@@ -183,19 +141,10 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 dir) => Raycast(new Ray(origin, dir), out _);
         public static bool Raycast(Ray ray, float maxDistance) => Raycast(ray, out _, maxDistance);
         public static bool Raycast(Ray ray, float maxDistance, int layerMask) => Raycast(ray, out _, maxDistance, layerMask);
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            var list = new List<RaycastHit>();
-            foreach (var c in Live()) if ((layerMask & (1 << c.gameObject.layer)) != 0 && c.Raycast(ray, out var h, maxDistance)) list.Add(h);
-            return list.OrderBy(h => h.distance).ToArray();
-        }
         public static bool Linecast(Vector3 a, Vector3 b) => Raycast(new Ray(a, b - a), out _, (b - a).magnitude);
         public static bool Linecast(Vector3 a, Vector3 b, out RaycastHit hit) => Raycast(new Ray(a, b - a), out hit, (b - a).magnitude);
-        public static Collider[] OverlapSphere(Vector3 p, float r) => Live().Where(c => (c.ClosestPointOnBounds(p) - p).magnitude <= r).ToArray();
         public static void IgnoreLayerCollision(int a, int b) => IgnoreLayerCollision(a, b, true);
         public static void IgnoreLayerCollision(int a, int b, bool ignore) { if (ignore) { ignoredLayers.Add((a, b)); ignoredLayers.Add((b, a)); } else { ignoredLayers.Remove((a, b)); ignoredLayers.Remove((b, a)); } }
-        public static bool GetIgnoreLayerCollision(int a, int b) => ignoredLayers.Contains((a, b));
-        public static void IgnoreCollision(Collider a, Collider b, bool ignore = true) { }
 
         /// <summary>One physics step: rigidbodies move, then OnTriggerEnter/Stay/Exit go to overlapping colliders where one is a trigger and one side has a Rigidbody or CharacterController.</summary>
         internal static void Triggers()
@@ -274,7 +223,6 @@ namespace UnityEngine
         public static Collider2D OverlapPoint(Vector2 p) => Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Collider2D>()).FirstOrDefault(c => c.enabled && c.OverlapPoint(p));
     }
 
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Camera : Behaviour
     {
@@ -282,16 +230,11 @@ namespace UnityEngine
         public bool orthographic;
         public int cullingMask = -1;
         public Color backgroundColor = Color.black;
-        public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Rect rect = new Rect(0, 0, 1, 1);
-        public RenderTexture targetTexture;
         public static Camera main => Engine.SceneObjects().Where(g => g.tag == "MainCamera" && g.activeInHierarchy).Select(g => g.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
         public static Camera current => main;
         public static Camera[] allCameras => Engine.SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).ToArray();
-        public static int allCamerasCount => allCameras.Length;
         public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
-        public float pixelWidth => pixelRect.width;
-        public float pixelHeight => pixelRect.height;
         float Aspect => pixelRect.height == 0 ? 1 : pixelRect.width / pixelRect.height;
 
         public Vector3 ScreenToViewportPoint(Vector3 p) { var r = pixelRect; return new Vector3((p.x - r.x) / r.width, (p.y - r.y) / r.height, p.z); }
@@ -322,6 +265,5 @@ namespace UnityEngine
             return new Vector3((l.x / (l.z * th * Aspect) + 1) / 2, (l.y / (l.z * th) + 1) / 2, l.z);
         }
         public Vector3 WorldToScreenPoint(Vector3 w) => ViewportToScreenPoint(WorldToViewportPoint(w));
-        public void Render() { }
     }
 }

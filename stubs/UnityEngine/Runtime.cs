@@ -19,7 +19,6 @@ namespace UnityEngine
         public static float fixedTime => time;
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time - levelStart;
         public static int frameCount { get; private set; }
         static float levelStart;
         internal static void Reset() { time = deltaTime = unscaledDeltaTime = unscaledTime = levelStart = 0; timeScale = 1; frameCount = 0; }
@@ -40,8 +39,6 @@ namespace UnityEngine
         public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
         public static void DrawRay(Vector3 a, Vector3 d) { }
         public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
-        public static void Break() { }
-        public static bool isDebugBuild => true;
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -51,7 +48,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation { get; set; } = true;
     }
 
     public static class Application
@@ -60,15 +56,7 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get; set; } = DefaultReachability;
         internal static NetworkReachability DefaultReachability => Environment.GetEnvironmentVariable("UNITY_INTERNET") == "1" ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
         public static string loadedLevelName => Engine.LoadedScene;
-        public static int loadedLevel => Engine.LoadedSceneIndex;
-        public static bool isLoadingLevel => false;
         public static RuntimePlatform platform => RuntimePlatform.Android;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => true;
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
-        public static string persistentDataPath => Path.GetDirectoryName(Path.GetFullPath(PlayerPrefs.FilePath));
-        public static string dataPath => AppContext.BaseDirectory;
         public static string version => "1.0";
         public static readonly List<string> OpenedUrls = new List<string>();
         public static bool QuitRequested { get; private set; }
@@ -78,38 +66,21 @@ namespace UnityEngine
         public static AsyncOperation LoadLevelAsync(int index) { Engine.RequestScene(index); return new AsyncOperation { isDone = true }; }
         public static float GetStreamProgressForLevel(string name) => Engine.HasScene(name) ? 1 : 0;
         public static float GetStreamProgressForLevel(int index) => Engine.SceneName(index) != null ? 1 : 0;
-        public static bool CanStreamedLevelBeLoaded(string name) => Engine.HasScene(name);
         public static void Quit() { QuitRequested = true; Debug.Log("Application.Quit"); }
         public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
 
     public static class Screen
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 800;
-        public static float dpi => 160;
-        public static int sleepTimeout { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; }
-        public static bool autorotateToLandscapeRight { get; set; }
-        public static bool fullScreen { get; set; } = true;
-        public static bool showCursor { get; set; } = true;
-        public static bool lockCursor { get; set; }
     }
 
-    public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
     public static class SystemInfo
     {
         public static bool supportsImageEffects => true;
-        public static bool supportsRenderTextures => true;
-        public static string deviceUniqueIdentifier => "headless-device";
-        public static string deviceModel => "Headless";
-        public static int systemMemorySize => 2048;
     }
 
     public class TextAsset : Object
@@ -146,8 +117,6 @@ namespace UnityEngine
             }
             return ph;
         }
-        public static Object[] LoadAll(string path) => Engine.prefabs.Where(p => p.Key.StartsWith(path + "/", StringComparison.OrdinalIgnoreCase)).Select(p => p.Value).ToArray();
-        public static void UnloadUnusedAssets() { }
     }
 
     /// <summary>Kept in memory and written to the file Engine settings name (PLAYERPREFS_PATH, else playerprefs.json here).</summary>
@@ -180,8 +149,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float def = 0) => Values.TryGetValue(K(key), out var e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : def;
         public static string GetString(string key, string def = "") => Values.TryGetValue(K(key), out var e) && e.ValueKind == JsonValueKind.String ? e.GetString() : def;
         public static bool HasKey(string key) => Values.ContainsKey(K(key));
-        public static void DeleteKey(string key) { Values.Remove(K(key)); Save(); }
-        public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save()
         {
             var dir = Path.GetDirectoryName(Path.GetFullPath(FilePath));
@@ -195,7 +162,7 @@ namespace UnityEngine
 
     /// <summary>Downloads for real with HttpClient. Setting: WWW.HostOverride (env WWW_HOST, e.g. http://127.0.0.1:8080)
     /// replaces the scheme and host of every URL, so a test serves the file on this machine.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         public static string HostOverride = Environment.GetEnvironmentVariable("WWW_HOST");
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
@@ -221,7 +188,6 @@ namespace UnityEngine
         public string error { get { if (!task.IsCompleted) return null; return task.IsFaulted ? (task.Exception.InnerException?.Message ?? "error") : null; } }
         public string text { get { try { task.Wait(); } catch { } return task.IsCompletedSuccessfully ? task.Result : ""; } }
         public byte[] bytes => System.Text.Encoding.UTF8.GetBytes(text);
-        public void Dispose() { }
     }
 
     [AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
