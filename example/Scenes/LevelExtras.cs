@@ -105,10 +105,6 @@ namespace Example
                 p.smallScoresSound = Make.Clip("SmallScore");
                 p.totalSound = Make.Clip("TotalScore");
             });
-            var bar = Make.Obj("LevelBar", page);
-            Make.GuiText("lvNo", "", 0.3f, 0.22f, bar);
-            for (int i = 1; i <= 6; i++) Btn("levelbarfill" + i, bar, 0.32f + 0.05f * i, 0.2f, 60, 20);
-            Make.Add<levelBar>(bar);
         }
 
         /// <summary>A bonus animal: animation, the Head and Body (and a wolf's Legs) colliders on layer Animal; a wolf also runs on

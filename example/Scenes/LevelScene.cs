@@ -126,10 +126,6 @@ namespace Example.Scenes
                 p.totalSound = Make.Clip("TotalScore");
             });
             ResultLines(complete, "_LC");
-            var bar = Make.Obj("LevelBar", complete);
-            Make.GuiText("lvNo", "", 0.3f, 0.22f, bar);
-            for (int i = 1; i <= 6; i++) Btn("levelbarfill" + i, bar, 0.32f + 0.05f * i, 0.2f, 60, 20);
-            Make.Add<levelBar>(bar);
 
             var fail = Make.Obj("LevelFail", ui, active: false);
             var warning = Make.Obj("warningPopUp", fail);
@@ -216,7 +212,7 @@ namespace Example.Scenes
             return c;
         }
 
-        /// <summary>A result page's score lines with their effect anchors, its mission text and its Next, Share and MG buttons.</summary>
+        /// <summary>A result page's score lines with their effect anchors, its mission text, its Next, Share and MG buttons and its level bar.</summary>
         internal static void ResultLines(GameObject page, string suffix)
         {
             string[] lines = { "HeadShotBonus", "BodyShotBonus", "LegShotBonus", "TimeBonus", "Rewards", "Total" };
@@ -229,6 +225,10 @@ namespace Example.Scenes
             Btn("NextLevel_Btn" + suffix, page, 0.75f, 0.05f, 192, 96);
             Btn("Share_Btn" + suffix, page, 0.05f, 0.05f, 96, 96);
             Btn("MG_Btn" + suffix, page, 0.15f, 0.05f, 96, 96);
+            var bar = Make.Obj("LevelBar", page);
+            Make.GuiText("lvNo", "", 0.3f, 0.22f, bar);
+            for (int i = 1; i <= 6; i++) Btn("levelbarfill" + i, bar, 0.32f + 0.05f * i, 0.2f, 60, 20);
+            Make.Add<levelBar>(bar);
         }
 
         /// <summary>A GUITexture at viewport (vx, vy) with its size in the inset, as the pages' ResplutionIndependent lays it out.</summary>
