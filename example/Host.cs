@@ -116,8 +116,8 @@ namespace Example
         /// <summary>Where a click on NAME lands (host coordinates): an active object's GUI element or collider, else something OnGUI drew under that name.</summary>
         public static Vector2? Locate(string name)
         {
-            var go = Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy && ScreenPoint(g) != null);
-            if (go != null) return ScreenPoint(go);
+            var at = Engine.SceneObjects().Where(g => g.name == name && g.activeInHierarchy).Select(ScreenPoint).FirstOrDefault(p => p != null);
+            if (at != null) return at;
             var drawn = GUI.Drawn.LastOrDefault(d => d.content == name && d.kind == "Button");
             if (drawn.kind == null) drawn = GUI.Drawn.LastOrDefault(d => d.content == name);
             if (drawn.kind != null) return drawn.rect.center;
