@@ -33,6 +33,7 @@ namespace Example
                 // The game always starts in the menu, which loads the level data; a scene started directly comes after it.
                 Engine.LoadScene("MenuPage");
                 Engine.Run(0.2f);
+                GameEnums.PreviousPage_State = GameEnums.PageStates.State_Menu; // the page a scene opened from the menu returns to
             }
             Engine.LoadScene(scene);
             Engine.Step();

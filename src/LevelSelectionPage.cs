@@ -99,7 +99,7 @@ public class LevelSelectionPage : MonoBehaviour {
 		if(PlusButtonsAPIExample.mee){ PlusButtonsAPIExample.mee.ShoweButtons(); }
 		levelSelectObj=this.GetComponent<LevelSelectionPage>();
 		xmlLoader = this.GetComponent<XMLLoader>();
-		unlockedLevels = PlayerPrefs.GetInt(GameEnums.LevelsUnlocked);
+		unlockedLevels = Mathf.Min(PlayerPrefs.GetInt(GameEnums.LevelsUnlocked), 100);
 		unlockedGuns = PlayerPrefs.GetInt(GameEnums.unlockdGuns);
 		// The highest unlocked level is preselected, so the glow and the first popup start on it.
 		GameEnums.SelectedLevel = unlockedLevels;
@@ -171,7 +171,7 @@ public class LevelSelectionPage : MonoBehaviour {
 		
 		//TO DISABLE LEVELS............
 		
-		if (unlockedLevels < 100)
+		if (unlockedLevels <= 100)
         {
             for(int i=1; i<=100; i++)
             {
@@ -390,7 +390,7 @@ public class LevelSelectionPage : MonoBehaviour {
 		yield return new WaitForSeconds(0.05f);
 		if(isSwipe)
 		{
-			yield return 0;
+			yield break;
 		}
 		int levelNum = int.Parse(levelName);
 		
@@ -428,9 +428,9 @@ public class LevelSelectionPage : MonoBehaviour {
 	
 	void CheckFreeModeButton()
     {
-        // Only the hour component of the elapsed time is compared. For example, 1h20m10s elapsed
-        // shows 1 hour, 40 minutes and 50 seconds remaining.
-        if (timeSinceFreeModePlayed.Hours < 3 && PlayerPrefs.GetInt(GameEnums.IsFreeModePlayedFirstTime) == 1)
+        // The whole elapsed time is compared. For example, 1h20m10s elapsed shows 1 hour, 40
+        // minutes and 50 seconds remaining.
+        if (timeSinceFreeModePlayed.TotalHours < 3 && PlayerPrefs.GetInt(GameEnums.IsFreeModePlayedFirstTime) == 1)
         {
             freeModeCountDown.enabled = true;
 			

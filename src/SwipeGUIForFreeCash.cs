@@ -245,7 +245,7 @@ public class SwipeGUIForFreeCash : MonoBehaviour {
     /// </summary>
     void UpdateAchievementsClaimedString(int index)
     {
-        string[] tempBool = freecashClaimedPrefsString.Split('-');
+        string[] tempBool = PlayerPrefs.GetString(GameEnums.FreecashClaimed).Split('-');
         tempBool[index] = "1";
         string saveStr = string.Empty;
         // Rejoining with "-" between parts, never trailing, keeps the format that Start splits on.

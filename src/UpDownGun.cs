@@ -11,6 +11,7 @@ public class UpDownGun : MonoBehaviour
 		{
 				// Each load resets the selection to the first gun.
 				UpgradePage.indexForGuns = 0;
+				UpgradeCamScript.selctIndx = 0;
 		}
 
 		void upDownMove ()

@@ -48,6 +48,15 @@ namespace Tests
         }
 
         [Fact]
+        public void WithEveryLevelWonTheLastOneOpens()
+        {
+            Open(101);
+            Assert.True(PopupOpen);
+            Assert.Equal(100, GameEnums.SelectedLevel);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void TappingALevelOpensItsMissionPopupAfterClose()
         {
             var page = Open(6);
@@ -167,7 +176,7 @@ namespace Tests
             Assert.False(countdown.enabled);
             Assert.Equal(0.5f, Get<GUITexture>("FreeMode_Btn_Menu").color.a);
 
-            Open(2, () => Played(TimeSpan.FromHours(4)));
+            Open(2, () => Played(TimeSpan.FromHours(25)));
             Assert.False(Get<GUIText>("FreeModeCountdwn").enabled);
             Assert.Equal(0.5f, Get<GUITexture>("FreeMode_Btn_Menu").color.a);
         }

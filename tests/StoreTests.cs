@@ -107,6 +107,16 @@ namespace Tests
         }
 
         [Fact]
+        public void TwoRowsClaimedInOneVisitStayClaimed()
+        {
+            Open();
+            Game.Do("click FreeCash_Btn", Row("FreeCash_Strip", 1), Row("FreeCash_Strip", 0));
+            Example.Host.Start("Store", PlayerPrefs.FilePath);
+            Game.Do("click FreeCash_Btn", Row("FreeCash_Strip", 1));
+            Assert.Equal(25, Gold);
+        }
+
+        [Fact]
         public void ProgressBarsFollowTheSavedCounts()
         {
             Open(() =>
@@ -170,7 +180,7 @@ namespace Tests
         [InlineData("BackBtn")]
         public void OldStoreScreenSlidesInAndLeavesForTheMenu(string button)
         {
-            Open();
+            Game.Start("OldStore");
             Engine.RegisterScene("MenuPage", () => { });
             GUITexture T(string n) => GameObject.Find(n).GetComponent<GUITexture>();
             Assert.Equal(new Rect(0, 0, 1280, 800), T("StoreBg").pixelInset);

@@ -4,8 +4,8 @@ namespace Example.Scenes
 {
     /// <summary>
     /// The Store scene: StorePage (back button, cash and gold texts, four tab colliders with Animators), the FreeCash strip
-    /// (rows 0..19) and the Cash/Gold/Convert strip (rows 0..8), each with its manager and its own pager, and the older Store.cs
-    /// screen's textures. Strips: a 700x540 viewport at (340, 200), rows 80 high every 90, six in view.
+    /// (rows 0..19) and the Cash/Gold/Convert strip (rows 0..8), each with its manager and its own pager; and OldStore, the older
+    /// Store.cs screen. Strips: a 700x540 viewport at (340, 200), rows 80 high every 90, six in view.
     /// The FreeCash strip is made first, so SwipeControlForFreeCash.SharedInstance (FindObjectOfType) finds its own pager
     /// rather than the CGC one, which is a SwipeControlForFreeCash too.
     /// </summary>
@@ -21,7 +21,11 @@ namespace Example.Scenes
         static readonly string[] OldScreen = { "StoreBg", "BoardBg", "Title", "BackBtn", "HomeBtn", "SoundBtn", "MoreGameBtn", "NoAdsBtn", "LUnlockBtn", "NoAdsBuyBtn", "LUnlockBuyBtn" };
         static readonly float[] OldDepth = { 0, 0.5f, 1, 4, 4, 4, 4, 6, 6, 7, 7 };
 
-        public static void Register() => Engine.RegisterScene("Store", Build);
+        public static void Register()
+        {
+            Engine.RegisterScene("Store", Build);
+            Engine.RegisterScene("OldStore", BuildOldStore);
+        }
 
         static void Build()
         {
@@ -79,8 +83,11 @@ namespace Example.Scenes
                 g.convertStripText = ConvertGold[i] + " gold = " + ConvertGold[i] * 200 + " cash";
                 g.cash_StripText_X = g.gold_StripText_X = 200; g.cash_StripText_Y = g.gold_StripText_Y = 30;
             }
+        }
 
-            // The older store screen (Store.cs): it sizes these from the screen and slides them in from below.
+        /// <summary>The older store screen (Store.cs), a scene of its own: it sizes these from the screen and slides them in from below.</summary>
+        static void BuildOldStore()
+        {
             Make.Add<Store>(Make.Obj("Store"));
             for (int i = 0; i < OldScreen.Length; i++)
                 Make.GuiTexture(OldScreen[i], 0, 0, 0, 0).transform.position = new Vector3(i < 2 ? 0.25f * i : 0, i < 2 ? 0.15f * i : -1, OldDepth[i]);

@@ -113,7 +113,7 @@ namespace Example.Scenes
                 }).transform;
             }
 
-            MenuScene.Bars(pagesGo, page.Play_Btn, back, store);
+            MenuScene.Bars(pagesGo, page.Play_Btn, page.upgradeBtn, back, store);
 
             // The achievement popup waits above the screen and slides down to Ypos.
             var popup = page.AchievementPopup = Make.Obj("AchievementPopup");
