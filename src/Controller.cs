@@ -65,7 +65,7 @@ public class Controller : MonoBehaviour
     {
         isInHelp = GameEnums.IsInHelp ? 1 : 0;
         GameStateHandler state = GameStateHandler.SharedInstance;
-        statusText.text = "Time " + Mathf.CeilToInt(state.timeLeft) + "   Kills " + state.NoOfTargetAnimalsKilled + "/" + GameEnums.TargetList[GameEnums.CurrentLevelNo - 1];
+        statusText.text = "Time " + Mathf.CeilToInt(state.timeLeft) + "   Kills " + state.NoOfTargetAnimalsKilled + (GameStateHandler.Bonus ? "" : "/" + GameEnums.TargetList[GameEnums.CurrentLevelNo - 1]);
         // The HUD rests while the bullet camera has the view.
         if (!InputHandlerForUIPages_Ingame.SharedInstance.CheckIfInGame() || GameEnums.ActionBulletInPlay)
         {
@@ -78,23 +78,23 @@ public class Controller : MonoBehaviour
         if (Input.GetMouseButtonDown(0))
         {
             dragging = false;
-            if (pauseBtn.GetScreenRect().Contains(pos))
+            if (pauseBtn.HitTest(pos))
             {
                 InputHandlerForUIPages_Ingame.SharedInstance.StartCoroutine(InputHandlerForUIPages_Ingame.SharedInstance.CallPage("Pause"));
             }
-            else if (zoomBtn.GetScreenRect().Contains(pos))
+            else if (zoomBtn.HitTest(pos))
             {
                 ToggleZoom();
             }
-            else if (shootBtn.GetScreenRect().Contains(pos))
+            else if (shootBtn.HitTest(pos))
             {
                 Shoot();
             }
-            else if (gunBtn.GetScreenRect().Contains(pos))
+            else if (gunBtn.HitTest(pos))
             {
                 ChangeGun();
             }
-            else if (!leftArrow.GetScreenRect().Contains(pos) && !rightArrow.GetScreenRect().Contains(pos))
+            else if (!leftArrow.HitTest(pos) && !rightArrow.HitTest(pos))
             {
                 dragging = true;
             }
@@ -109,11 +109,11 @@ public class Controller : MonoBehaviour
                 Vector3 to = mainCam.transform.InverseTransformDirection(mainCam.ScreenPointToRay(pos).direction);
                 Turn((Mathf.Atan2(from.x, from.z) - Mathf.Atan2(to.x, to.z)) * Mathf.Rad2Deg, (Mathf.Atan2(to.y, to.z) - Mathf.Atan2(from.y, from.z)) * Mathf.Rad2Deg);
             }
-            else if (leftArrow.GetScreenRect().Contains(pos))
+            else if (leftArrow.HitTest(pos))
             {
                 Turn(-arrowTurnSpeed * Time.deltaTime, 0);
             }
-            else if (rightArrow.GetScreenRect().Contains(pos))
+            else if (rightArrow.HitTest(pos))
             {
                 Turn(arrowTurnSpeed * Time.deltaTime, 0);
             }

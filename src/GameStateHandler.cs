@@ -27,6 +27,11 @@ public class GameStateHandler : MonoBehaviour
     static readonly string[] shotTypes = { "Head", "Body", "Legs" };
     int[] validShots = new int[3];
     /// <summary>
+    /// The kinds in AnimalLoader's order, the order of the level's TargetListString.
+    /// </summary>
+    static readonly string[] kinds = { "Elephant", "Bear", "Fox", "Goat", "Lion", "Dino", "Sheep", "Stag", "Wolf", "Zebra", "Eagle" };
+    int[] validKinds = new int[11];
+    /// <summary>
     /// Each death of the level as "Kind ShotType", for the saved kill totals.
     /// </summary>
     List<string> kills = new List<string>();
@@ -35,7 +40,7 @@ public class GameStateHandler : MonoBehaviour
     /// A bonus level (or a free-mode level, which is one) ends only when its time is up, on the
     /// BonusComplete page; every kill counts there, and 500 more each.
     /// </summary>
-    static bool Bonus { get { return GameEnums.isBonusLevel || GameEnums.IsFreeMode; } }
+    public static bool Bonus { get { return GameEnums.isBonusLevel || GameEnums.IsFreeMode; } }
 
     void Awake()
     {
@@ -81,21 +86,27 @@ public class GameStateHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Asked once by each animal that dies: the kill counts when its shot type (hitType) is one of
-    /// the level's HitTypeRequired ("head-body-legs" counts) still wanted; on a bonus level every
-    /// kill counts.
+    /// Asked once by each animal that dies: the kill counts when its kind (the animal's name) is one
+    /// of the level's TargetListString and its shot type (hitType) one of its HitTypeRequired
+    /// ("head-body-legs" counts), both still wanted; on a bonus level every kill counts.
     /// </summary>
     public bool CheckIfValidShotType()
     {
         validAnimalsRemainingInGame--;
         kills.Add(initialHit.collider.transform.root.name + " " + hitType);
         int type = System.Array.IndexOf(shotTypes, hitType);
+        int kind = System.Array.IndexOf(kinds, initialHit.collider.transform.root.name);
         string[] required = GameEnums.requiredClassOfHits[GameEnums.CurrentLevelNo - 1].Split('-');
-        if (type < 0 || !Bonus && validShots[type] >= int.Parse(required[type]))
+        string[] wanted = GameEnums.TargetListString[GameEnums.CurrentLevelNo - 1].Split('-');
+        if (type < 0 || !Bonus && (validShots[type] >= int.Parse(required[type]) || kind < 0 || validKinds[kind] >= int.Parse(wanted[kind])))
         {
             return false;
         }
         validShots[type]++;
+        if (kind >= 0)
+        {
+            validKinds[kind]++;
+        }
         return true;
     }
 

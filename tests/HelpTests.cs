@@ -42,6 +42,15 @@ namespace Tests
         }
 
         [Fact]
+        public void AHiddenHudButtonTakesNoTap()
+        {
+            Game.Start("Level1");
+            ToGame();
+            Game.Do("click 1165 688"); // where the hidden shootBtn sits
+            Assert.DoesNotContain("Shot", AudioSource.Played);
+        }
+
+        [Fact]
         public void HintsFollowOneAnotherFadingByTimeOrOnATapAndTheHelpIsMarkedShown()
         {
             Game.Start("Level2");

@@ -149,6 +149,15 @@ namespace Tests
         }
 
         [Fact]
+        public void AKillOfAKindTheLevelDoesNotWantDoesNotCount()
+        {
+            Play(2);
+            ToGame();
+            ShootAndWait(Animals("Stag")[0], "Body");
+            Assert.Equal(0, State.NoOfTargetAnimalsKilled);
+        }
+
+        [Fact]
         public void AKillCountsOnlyWhileTheLevelStillWantsItsShotType()
         {
             foreach (var (level, shots, valid) in new[] { (1, "Head Body Legs Body Body", "FTFTF"), (7, "Body Legs Head Legs Head", "FTTFF") })
@@ -157,7 +166,7 @@ namespace Tests
                 Game.Do("wait 1.1");
                 foreach (var (shot, ok) in shots.Split(' ').Zip(valid))
                 {
-                    State.initialHit = new RaycastHit { collider = Game.Find(shot).GetComponent<Collider>() };
+                    State.initialHit = new RaycastHit { collider = Animals(level == 1 ? "Stag" : "Wolf")[0].transform.Find(shot).GetComponent<Collider>() }; // a kind the level wants
                     State.hitType = shot;
                     Assert.Equal(ok == 'T', State.CheckIfValidShotType());
                 }

@@ -58,7 +58,9 @@ namespace Example
         /// the scope sprite camera sees; InGameHelp dims the view behind it.</summary>
         static void Tutorial(GameObject hud)
         {
-            var help = Btn("HelpPage", hud, 0, 0, 1280, 800).gameObject;
+            // Full screen by its scale (the inset adds nothing), so that the hints under it keep the positions they are given.
+            var help = Btn("HelpPage", hud, 0.5f, 0.5f, 0, 0).gameObject;
+            help.transform.localScale = Vector3.one;
             Make.Add<InGameHelp>(help);
             var scope = GameObject.Find("ScopeSpriteCam");
             var bar = Make.Obj("Bar", scope);
@@ -79,7 +81,8 @@ namespace Example
                 h.zoom_Glow = Btn("Zoom_Glow", help, 0.86f, 0.36f, 128, 128);
                 h.shoot_Glow = Btn("Shoot_Glow", help, 0.86f, 0.06f, 128, 128);
                 h.blackScreen = Make.Add<SpriteRenderer>(Make.Obj("BlackScreen", help));
-                h.slide_Glow = Make.Add<SpriteRenderer>(Make.Obj("Slide_Glow", bar));
+                h.slide_Glow = Make.Add<SpriteRenderer>(Make.Obj("Slide_Glow", bar, active: false));
+                h.slide_Glow.gameObject.layer = bar.layer;
                 h.leftArrow = Hud("LeftArrow");
                 h.rightArrow = Hud("RightArrow");
                 h.zoom = Hud("zoomBtn");

@@ -107,6 +107,8 @@ namespace UnityEngine
                     var file = Path.Combine(Folder, path + ext);
                     if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = Path.GetFileName(path) };
                 }
+            // Untyped, a path under a sounds folder loads a sound.
+            if (type == null && path.IndexOf("sounds/", StringComparison.OrdinalIgnoreCase) >= 0) type = typeof(AudioClip);
             if (type == null || type == typeof(GameObject) || type == typeof(TextAsset) || type == typeof(Object)) return null;
             // Art and sound are not shipped: a blank placeholder of that name stands in.
             if (!placeholders.TryGetValue((path, type), out var ph))
