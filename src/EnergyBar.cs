@@ -17,6 +17,7 @@ public class EnergyBar : MonoBehaviour
 
     GUITexture[] bars = new GUITexture[maxEnergy];
     GUITexture plusBtn;
+    GameObject[] pageButtons;
 
     void Awake()
     {
@@ -59,10 +60,13 @@ public class EnergyBar : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides the page's buttons and opens the popup; its close button brings them back.
+    /// Hides the page's buttons and opens the popup; its close button brings back those that were
+    /// shown (allBtnInUi holds them while the popup is open).
     /// </summary>
     public void callEnergyPopUp()
     {
+        pageButtons = pageButtons ?? allBtnInUi;
+        allBtnInUi = System.Array.FindAll(pageButtons, b => b.activeSelf);
         for (int i = 0; i < allBtnInUi.Length; i++)
         {
             allBtnInUi[i].SetActive(false);
