@@ -23,6 +23,7 @@ public class EnergyBar : MonoBehaviour
     {
         SharedInstance = this;
         count = PlayerPrefs.GetInt(energyCount);
+        pageButtons = allBtnInUi;
         // The pages call initPlusBtn from their Start, so the parts are looked up here.
         for (int i = 1; i <= maxEnergy; i++)
         {
@@ -65,7 +66,6 @@ public class EnergyBar : MonoBehaviour
     /// </summary>
     public void callEnergyPopUp()
     {
-        pageButtons = pageButtons ?? allBtnInUi;
         allBtnInUi = System.Array.FindAll(pageButtons, b => b.activeSelf);
         for (int i = 0; i < allBtnInUi.Length; i++)
         {

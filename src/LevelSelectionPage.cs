@@ -171,7 +171,6 @@ public class LevelSelectionPage : MonoBehaviour {
 		
 		//TO DISABLE LEVELS............
 		
-		if (unlockedLevels <= 100)
         {
             for(int i=1; i<=100; i++)
             {

@@ -96,14 +96,14 @@ public class MenuPage : MonoBehaviour
 
     void MovingControls(Vector2 position)
     {
-        if (Store_Btn_Menu.gameObject.activeInHierarchy && Store_Btn_Menu.GetScreenRect().Contains(position))
+        if (Store_Btn_Menu.HitTest(position))
         {
             GameEnums.PreviousPage_State = GameEnums.PageStates.State_Menu;
             callButtonAnim(Store_Btn_Menu.gameObject);
             loadLevelName = "Store";
             Invoke("LoadLevel", 0.3f);
         }
-        else if (Achievement_Btn_Menu.gameObject.activeInHierarchy && Achievement_Btn_Menu.GetScreenRect().Contains(position))
+        else if (Achievement_Btn_Menu.HitTest(position))
         {
             // The store opens on its FreeCash tab, where the achievements are.
             GameEnums.ShowAchievements = true;
@@ -112,7 +112,7 @@ public class MenuPage : MonoBehaviour
             loadLevelName = "Store";
             Invoke("LoadLevel", 0.3f);
         }
-        else if (Settings_Btn_Menu.gameObject.activeInHierarchy && Settings_Btn_Menu.GetScreenRect().Contains(position))
+        else if (Settings_Btn_Menu.HitTest(position))
         {
             callButtonAnim(Settings_Btn_Menu.gameObject);
             // The settings page turns the animation back on when it returns home.
