@@ -227,6 +227,8 @@ public class AnimalBehaviour : MonoBehaviour
             yield return 0;
         }
         myAgent.speed = 0;
+        // Set before the howl or roar, so Update does not start another escape while it plays.
+        myState = States.Escape;
         if (wolfHowl)
         {
             StartCoroutine(Howl());

@@ -40,9 +40,8 @@ public class AnimalBehaviour_Eagle : MonoBehaviour
             Vector3 newPos = new Vector3(transform.position.x, 30, transform.position.z);
             transform.position = Vector3.Lerp(transform.position, newPos, Time.deltaTime / 4);
         }
-        // Translate works in local space by default, so passing transform.forward turns the path
-        // by the bird's own rotation.
-        transform.Translate(transform.forward * flySpeed * Time.deltaTime);
+        // Translate works in local space by default, so Vector3.forward is the bird's own facing.
+        transform.Translate(Vector3.forward * flySpeed * Time.deltaTime);
 	}
 
     public virtual void ApplyDamage(float damage)

@@ -83,8 +83,6 @@ public class AnimalTest : MonoBehaviour
 
     IEnumerator Walk()
     {
-        // The walk state is never set here, so the arrival check in FixedUpdate only runs if
-        // something else sets Walk.
         randomWaypointIndex = UnityEngine.Random.Range(0, WayPoints.Length);
         myAgent.SetDestination(WayPoints[randomWaypointIndex].transform.position);
         myAgent.updateRotation = true;
@@ -92,6 +90,7 @@ public class AnimalTest : MonoBehaviour
         myAgent.speed = moveSpeed;
         GetComponent<Animation>().Play("Walk");
         GetComponent<Animation>()["Walk"].speed = 1f;
+        myState = States.Walk;
         yield return 0;        
     }
 
@@ -113,8 +112,8 @@ public class AnimalTest : MonoBehaviour
         myAgent.speed = 0;
         GetComponent<Animation>().Play("Attack");
         GetComponent<Animation>()["Attack"].speed = 1f;
-        // Damage is applied 2 seconds after the attack begins, and only while the game page is
-        // active.
+        // Damage is applied 2 seconds after the attack begins, only while the game page is
+        // active, and not once the animal is dead.
         Invoke("ApplyDamageToPlayer", 2);
         myState = States.Attack;
         yield return 0;
@@ -181,6 +180,7 @@ public class AnimalTest : MonoBehaviour
             Destroy(GetComponent<Rigidbody>()); 
             myState = States.Dead;
             isDead = true;
+            CancelInvoke("ApplyDamageToPlayer");
             GetComponent<Animation>().Play("Death");
         }
         else

@@ -31,6 +31,7 @@ public class CameraRotateRoundBullet : MonoBehaviour {
 	
 	void OnEnable()
 	{
+		shoot=false; lastView=false; resetBlur=false;
 		StartCoroutine(Shoot());
 		StartCoroutine(ResetBlur());
 		// This must come before SetCameras starts, because that coroutine writes blurAmount before

@@ -204,7 +204,7 @@ public class FPSPlayer : MonoBehaviour
 		WeaponBehaviorComponent = PWScriptComponent.weaponOrder[PWScriptComponent.currentWeapon].GetComponent<WeaponBehavior>();
 		
 		//Restarts the level and resets all inputs/animations to defaults
-		if (Input.GetKey (restartScene))
+		if (Input.GetKey (restartScene) && !restarting)
 		{
 			Time.timeScale = 1;
 			GameObject levelLoadFadeClone = Instantiate(levelLoadFadeObj) as GameObject;

@@ -14,9 +14,9 @@ public class PlatformMover : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		if(!GameEnums.ActionBulletInPlay)
+		if(start && !GameEnums.ActionBulletInPlay)
 		{
-			// Moves left at 4 units per second whenever no action bullet is in play.
+			// From two seconds after Start, moves left at 4 units per second whenever no action bullet is in play.
 			transform.Translate(-speed * Time.deltaTime,0,0);
 		}
 	}

@@ -39,8 +39,8 @@ void LateUpdate () {
   // distance meters behind the target 
   transform.position = target.position; 
   // Lerp clamps t to 1, so distance goes from minDistance to maxDistance over one second. With 2
-  // and 10, at 0.5 s it is 6, putting the camera 30 units along world back.
-  transform.position -= 5 * Vector3.forward * Mathf.Lerp(minDistance,maxDistance,Time.time -saveTime); 
+  // and 10, at 0.5 s it is 6, putting the camera 30 units behind the target.
+  transform.position -= Quaternion.Euler (0, currentRotationAngle, 0) * Vector3.forward * 5 * Mathf.Lerp(minDistance,maxDistance,Time.time -saveTime); 
   // Set the height of the camera 
   transform.position = new Vector3(transform.position.x, currentHeight, transform.position.z); 
   // Always look at the target 

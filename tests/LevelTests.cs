@@ -121,6 +121,19 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAlertedLionRoarsOnceBeforeItRuns()
+        {
+            Play(24);
+            ToGame();
+            Game.Do("wait 2.5");
+            foreach (var lion in Animals("Lion")) lion.GetComponent<AnimalBehaviour>().lionRoarSound = Make.Clip("Roar");
+            GameEnums.alertAll = true;
+            Game.Do("wait 1.5");
+            Assert.Equal(6, AudioSource.Played.Count(s => s == "Roar"));
+            Assert.All(Animals("Lion"), l => Assert.Equal("Run", l.GetComponent<Animation>().Current));
+        }
+
+        [Fact]
         public void InAttackModeAnimalsRunAtThePlayerWhoDiesAndTheLevelFailsWithItsWarning()
         {
             Play(3);

@@ -174,6 +174,9 @@ namespace Tests
             Assert.Equal("2.08 2.16 1|2.08 2.16 1|0 4.49 -50|0 -0.09 1", V(t[0].localScale, t[1].localScale, t[2].position, t[2].forward));
             Assert.Equal(new[] { "Pop" }, AudioSource.Played);
             Assert.Equal(0.82f, t[3].localScale.y, 0.01f); // a fifth of the gap a second, eased
+            t[2].GetComponent<SmoothFollow>().target.Rotate(0, 90, 0);
+            Engine.Run(2);
+            Assert.True(t[2].position.x < -45); // behind the target as it turns
             Engine.Run(9);
             Assert.False(scene1.activeSelf);
 
@@ -225,9 +228,9 @@ namespace Tests
             Engine.Step();
             Assert.Equal("Texture Wader (x:1076, y:-11, w:197, h:110)|TextArea Click Here (x:540, y:50, w:200, h:30)", string.Join("|", GUI.Drawn));
             Assert.Equal("2 Music -1", level.LevelsPurchased + " " + string.Join(",", AudioSource.Played) + " " + GUI.depth);
-            g[0].SendMessage("AdjustHealthBar", 50f);
-            g[0].SendMessage("AdjustHealthBar", 50f); // each call scales what is left
-            Assert.Equal("10 10 50 20|0 0 1280 800|0 0 232.7 94.8", R(g[0..3]));
+            g[0].SendMessage("AdjustHealthBar", 0f);
+            g[0].SendMessage("AdjustHealthBar", 50f); // each call scales the full width, so it grows back from empty
+            Assert.Equal("10 10 100 20|0 0 1280 800|0 0 232.7 94.8", R(g[0..3]));
             Assert.Equal("000", On(npcs));
 
             player.transform.position = trap.transform.position;
@@ -266,12 +269,30 @@ namespace Tests
             Assert.StartsWith("Walk 0 0", State());
             animal.SendMessage("UnFreeze");
             Assert.StartsWith("Walk 1 1", State());
+            Engine.Run(26);
+            Assert.StartsWith("Idle 0", State()); // near the waypoint it idles, to walk again
             animal.SendMessage("Escape");
             Assert.Equal("Run 2 1 -30 0 0", State());
             animal.SendMessage("Attack");
-            Assert.Equal("Attack 0 1 -30 0 0|1 0 -0.05", State() + "|" + V(animal.transform.forward)); // facing the camera
+            Assert.Equal("Attack 0 1 -30 0 0|0.37 0 -0.93", State() + "|" + V(animal.transform.forward)); // facing the camera
             Engine.Run(2.1f); // the bite lands only on the game page, so off it nothing happens
             Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
+        public void ATestAnimalKilledDuringItsAttackDoesNotBite()
+        {
+            LevelTests.Play(1);
+            LevelTests.ToGame();
+            Game.Do("add UnityEngine.NavMeshAgent Deer", "add UnityEngine.Animation Deer", "add AnimalTest Deer EscapePoint=EscapePoint1", "wait 0.1");
+            var deer = Game.Find("Deer");
+            deer.SendMessage("Attack");
+            Game.Do("wait 1");
+            GameStateHandler.SharedInstance.initialHit = new RaycastHit { collider = LevelTests.Animals("Stag")[0].transform.Find("Body").GetComponent<Collider>() };
+            GameStateHandler.SharedInstance.hitType = "Body";
+            deer.SendMessage("ApplyDamage", 100f);
+            Game.Do("wait 1.5");
+            Assert.Equal(100, Game.Find("FPS_Player").GetComponent<FPSPlayer>().hitPoints);
         }
 
         [Fact]

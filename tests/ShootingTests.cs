@@ -114,6 +114,8 @@ namespace Tests
 
             GameEnums.damageForSelectedGun = 100;
             Shoot(stag, "Body");
+            Game.Do("wait 0.1"); // the second shot starts slow and blurred, as the first did
+            Assert.Equal("0.35 1", $"{Time.timeScale} {Cam("ActionCam").GetComponent<MotionBlur>().blurAmount}");
             for (int i = 0; i < 600 && !GameEnums.TargetHited; i++) Engine.Step();
             Assert.Null(stag.GetComponent<AnimalBehaviour>());
             Assert.Equal("Death", stag.GetComponent<Animation>().Current);
