@@ -42,11 +42,11 @@ public class CameraScroll : MonoBehaviour {
 	}
 	if(this.transform.position.y > 6.62f)
 	{
-		this.transform.position = new Vector3(6.62f,this.transform.position.y,this.transform.position.z);
+		this.transform.position = new Vector3(this.transform.position.x,6.62f,this.transform.position.z);
 	}
 	if(this.transform.position.y < -6.62f)
 	{
-		this.transform.position = new Vector3(-6.62f,this.transform.position.y,this.transform.position.z);
+		this.transform.position = new Vector3(this.transform.position.x,-6.62f,this.transform.position.z);
 	}
 	}
 	

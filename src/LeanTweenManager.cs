@@ -28,6 +28,7 @@ public class LeanTweenManager : MonoBehaviour {
     AreUSure r_u_Sure;
     
 	void Start () {
+        r_u_Sure = FindObjectOfType(typeof(AreUSure)) as AreUSure;
 	}
     void SetToInitialState()
     {

@@ -254,14 +254,14 @@ public class LevelSelectionPage : MonoBehaviour {
 	}
 	
 	
-	void FixedUpdate()
+	void Update()
 	{
 		if (freeModeCountDown.enabled == true) 
 		{
-			// The timer counts down in fixed steps. At zero seconds a minute is borrowed, and when
+			// The timer counts down each frame. At zero seconds a minute is borrowed, and when
 			// minutes go negative an hour is borrowed.
 			if(countdownSecs > 0){
-				countdownSecs = countdownSecs -  Time.fixedDeltaTime;
+				countdownSecs = countdownSecs -  Time.deltaTime;
 			} 
 			else if(countdownMins >= 0)
 			{
@@ -272,7 +272,7 @@ public class LevelSelectionPage : MonoBehaviour {
 			if(countdownMins < 0 && countDownHours >=0)
 			{
 				countDownHours--;
-				countdownMins = 60;
+				countdownMins = 59;
 			}
 			
 			// Hours and minutes print as raw floats. Only the seconds are formatted to two digits.
@@ -427,14 +427,14 @@ public class LevelSelectionPage : MonoBehaviour {
 	
 	void CheckFreeModeButton()
     {
-        // The whole elapsed time is compared. For example, 1h20m10s elapsed shows 1 hour, 40
+        // The whole elapsed time is compared. For example, 1h20m10s elapsed shows 1 hour, 39
         // minutes and 50 seconds remaining.
         if (timeSinceFreeModePlayed.TotalHours < 3 && PlayerPrefs.GetInt(GameEnums.IsFreeModePlayedFirstTime) == 1)
         {
             freeModeCountDown.enabled = true;
 			
 			countDownHours = 2 - timeSinceFreeModePlayed.Hours;
-			countdownMins = 60 - timeSinceFreeModePlayed.Minutes;
+			countdownMins = 59 - timeSinceFreeModePlayed.Minutes;
 			countdownSecs = 60 - timeSinceFreeModePlayed.Seconds;
 			FreeMode_Btn_Menu.color = new Color(FreeMode_Btn_Menu.color.r, FreeMode_Btn_Menu.color.g, FreeMode_Btn_Menu.color.b, 0.05f);
         }

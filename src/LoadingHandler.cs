@@ -53,6 +53,10 @@ public class LoadingHandler : MonoBehaviour
             
             Application.LoadLevel(Loading.levelName);
         }
+        else
+        {
+            Invoke("ChangeScene", 0.1f);
+        }
     }
 
     void Update()

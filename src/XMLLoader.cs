@@ -48,9 +48,8 @@ public class XMLLoader : MonoBehaviour
         if (IsInternetAvailable())
         {
             print("Internet...taking from site....");
-            // Any request error falls back to the bundled copy. A well-formed download that lacks
-            // expected nodes or attributes still throws inside ReadDownloadedXML, and no fallback
-            // follows.
+            // Any request error, or a download that is not the level XML, falls back to the
+            // bundled copy.
             WWW www = new WWW("https://belrovo.s3.amazonaws.com/Hunter3DLevels.xml");
             yield return www;
             if (www.error == null)
@@ -59,8 +58,17 @@ public class XMLLoader : MonoBehaviour
                 // With a null resolver, external DTDs and entities are not fetched while the
                 // downloaded text is parsed.
                 xmlDoc.XmlResolver = null;
-                xmlDoc.LoadXml(www.text);
-                ReadDownloadedXML();
+                try
+                {
+                    xmlDoc.LoadXml(www.text);
+                    ReadDownloadedXML();
+                }
+                catch (Exception)
+                {
+                    print("Error reading from site..");
+                    InitializeGameEnumData();
+                    LoadLocalXML();
+                }
             }
             else
             {
@@ -96,18 +104,17 @@ public class XMLLoader : MonoBehaviour
     }
 
     /// <summary>
-    /// Both readers append with +=, so every slot must start empty. As written, each pass of this
-    /// loop clears only index 0.
+    /// Both readers append with +=, so every slot must start empty.
     /// </summary>
     void InitializeGameEnumData()
     {
         for (int i = 0; i < GameEnums.TargetList.Length; i++)
         {
-            GameEnums.TargetList[0] = 0;
-            GameEnums.LevelTime[0] = 0;
-            GameEnums.loadingAnimalsList[0] = string.Empty;
-            GameEnums.requiredClassOfHits[0] = string.Empty;
-            GameEnums.TargetListString[0] = string.Empty;
+            GameEnums.TargetList[i] = 0;
+            GameEnums.LevelTime[i] = 0;
+            GameEnums.loadingAnimalsList[i] = string.Empty;
+            GameEnums.requiredClassOfHits[i] = string.Empty;
+            GameEnums.TargetListString[i] = string.Empty;
         }
     }
     void ReadLocalXML()
@@ -224,7 +231,8 @@ public class XMLLoader : MonoBehaviour
         XmlNodeList attackNodeList = xmlDoc.SelectNodes("Hunter3DLevels/AnimalAttack");
         XmlNodeList hitTypeNodeList = xmlDoc.SelectNodes("Hunter3DLevels/HitTypeRequired");
         // Levels 1 to 100 must all exist with every animal attribute. A missing node or attribute
-        // throws a NullReferenceException, and the flag below is never set.
+        // throws a NullReferenceException before the flag below is set, and LoadXMLData falls back
+        // to the bundled copy.
         for (int j = 1; j <= 100; j++)
         {
             XmlNodeList animalNodeList = xmlDoc.SelectNodes("Hunter3DLevels/Lev" + j);

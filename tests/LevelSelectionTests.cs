@@ -98,7 +98,7 @@ namespace Tests
             void Check(int level, string expected)
             {
                 cam.position = new Vector3(Get<Transform>("Level_" + level).position.x, 0, -10);
-                Game.Do("click Level_" + level, "wait 0.7");
+                Game.Do("wait 0.1", "click Level_" + level, "wait 0.7"); // the camera keeps to its bounds
                 Assert.EndsWith(expected, Text("LevelObjectiveText"));
                 Game.Do("click closeBtn", "wait 0.1");
             }
@@ -111,6 +111,27 @@ namespace Tests
             Check(43, "\nWith HeadShot,BodyShot & LegShot.");
             Check(12, "Kill Maximum Eagles in One Minute!!");
             Assert.Empty(Engine.Errors);
+        }
+
+        class PhysicsSteps : MonoBehaviour { public int count; void FixedUpdate() => count++; }
+
+        [Fact]
+        public void ATapInAFrameWithoutAPhysicsStepOpensTheLevel()
+        {
+            Open(3);
+            Game.Do("click closeBtn", "wait 0.2");
+            PhysicsSteps steps = null;
+            Engine.Build(() => steps = new GameObject("PhysicsSteps").AddComponent<PhysicsSteps>());
+            // At 60 frames a second and 50 physics steps, every sixth frame runs none: find one, then tap on the next such frame.
+            for (int before = -1; before != steps.count;) { before = steps.count; Engine.Step(1 / 60f); }
+            for (int i = 0; i < 5; i++) Engine.Step(1 / 60f);
+            var at = Example.Host.Locate("Level_2").Value;
+            var last = steps.count;
+            Input.Press(new Vector2(at.x, Screen.height - at.y)); Engine.Step(1 / 60f);
+            Assert.Equal(last, steps.count);
+            Input.Release(); Game.Do("wait 0.7");
+            Assert.True(PopupOpen);
+            Assert.Equal(2, GameEnums.SelectedLevel);
         }
 
         [Fact]
@@ -196,6 +217,8 @@ namespace Tests
             Assert.True(LevelSelectionPage.isSwipe);
             Game.Do("drag 300 400 1200 400", "drag 300 400 1200 400", "wait 1");
             Assert.InRange(cam.position.x, -0.5f, 0.01f);
+            Game.Do("drag 256 320 656 320", "wait 0.5"); // a swipe that starts on Level_2 opens no popup
+            Assert.False(PopupOpen);
             Assert.NotEqual(birdStart, bird.position);
             Assert.Empty(Engine.Errors);
         }
