@@ -59,10 +59,14 @@ public class RotateMe : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // Caps the spin at 0.2 each frame, so a fast drag cannot spin faster than that.
+        // Caps the spin at 0.2 either way each frame, so a fast drag cannot spin faster than that.
         if (rotationSpeed > 0.2f)
         {
             rotationSpeed = 0.2f;
+        }
+        else if (rotationSpeed < -0.2f)
+        {
+            rotationSpeed = -0.2f;
         }
     }
 

@@ -114,7 +114,7 @@ public class Store : MonoBehaviour {
                       "y", _noAdsPos.y,
                       "time", 0.4,
                       "delay", 0.8,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(lUnlockBtn.gameObject, iTween.Hash(
@@ -122,7 +122,7 @@ public class Store : MonoBehaviour {
                       "y", _uLockPos.y,
                       "time", 0.4,
                       "delay", 0.8,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(NAdsBuyBtn.gameObject, iTween.Hash(
@@ -130,7 +130,7 @@ public class Store : MonoBehaviour {
                       "y", _noAdsBuyPos.y,
                       "time", 0.4,
                       "delay", 0.8,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(lUnlockBuyBtn.gameObject, iTween.Hash(
@@ -138,7 +138,7 @@ public class Store : MonoBehaviour {
               "y", _uLockBuyPos.y,
               "time", 0.4,
               "delay", 0.8,
-              "esetype", "easeOutQuint"
+              "easetype", "easeOutQuint"
             ));
 
         // The title comes in at 0.5 seconds, ahead of the panels, and the top buttons follow in
@@ -148,7 +148,7 @@ public class Store : MonoBehaviour {
                       "y", _titlePos.y,
                       "time", 0.4,
                       "delay", 0.5,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(homeBtn.gameObject, iTween.Hash(
@@ -156,7 +156,7 @@ public class Store : MonoBehaviour {
                       "y", _homePos.y,
                       "time", 0.4,
                       "delay",1, 
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(moregameBtn.gameObject, iTween.Hash(
@@ -164,7 +164,7 @@ public class Store : MonoBehaviour {
                       "y", _morePos.y,
                       "time", 0.4,
                       "delay", 1.1,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(soundBtn.gameObject, iTween.Hash(
@@ -172,7 +172,7 @@ public class Store : MonoBehaviour {
                       "y", _soundPos.y,
                       "time", 0.4,
                       "delay", 0.9,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
         iTween.MoveTo(backBtn.gameObject, iTween.Hash(
@@ -180,7 +180,7 @@ public class Store : MonoBehaviour {
                       "y", _backPos.y,
                       "time", 0.4,
                       "delay", 1.2,
-                      "esetype", "easeOutQuint"
+                      "easetype", "easeOutQuint"
             ));
 
 

@@ -82,7 +82,9 @@ public class SwipeControlForFreeCash : MonoBehaviour
 		
 		// Setup runs after a short real delay, so other components can set rects and values first.
 		// Setup cannot run before this wait ends.
-		yield return new WaitForSeconds(0.2f);
+		float setupTime = Time.realtimeSinceStartup + 0.2f;
+		while (Time.realtimeSinceStartup < setupTime)
+			yield return null;
 
 		if (!skipAutoSetup)
 			Setup();
@@ -264,10 +266,9 @@ public class SwipeControlForFreeCash : MonoBehaviour
 						}
 						
 						
-						// Runs upward from index 1, so every slot ends up with prevSmoothValue[0]
-						// (the previous frame's value). The average is therefore effectively last
-						// frame's value.
-						for (int i = 1; i < prevSmoothValue.Length; i++)
+						// Runs downward, so each slot takes the one before it and the average
+						// covers the last few frames.
+						for (int i = prevSmoothValue.Length - 1; i > 0; i--)
 						{
 							prevSmoothValue[i] = prevSmoothValue[i-1];
 						}
@@ -329,7 +330,7 @@ public class SwipeControlForFreeCash : MonoBehaviour
 						}
 						
 						
-						for (int i = 1; i < prevSmoothValue.Length; i++)
+						for (int i = prevSmoothValue.Length - 1; i > 0; i--)
 						{
 							prevSmoothValue[i] = prevSmoothValue[i-1];
 						}

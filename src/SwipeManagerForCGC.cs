@@ -56,9 +56,7 @@ public class SwipeManagerForCGC : MonoBehaviour
     void Start()
     {
         xDist = maxXPos - minXPos;
-        // This assigns minYPos to maxYPos and then to yDist, so vertical slides use minYPos as
-        // their span.
-        yDist = maxYPos = minYPos;
+        yDist = maxYPos - minYPos;
         SwipeControlForCGC.SharedInstance.skipAutoSetup = true;
         SwipeControlForCGC.SharedInstance.clickEdgeToSwitch = false;
         SwipeControlForCGC.SharedInstance.SetMouseRect(ScaleController.scaledRect(MouseRectX, MouseRectY, MouseRectWidth, MouseRectHeight));
@@ -94,7 +92,7 @@ public class SwipeManagerForCGC : MonoBehaviour
         {
             for (int i = 0; i < SwipeControlForCGC.SharedInstance.NumberOfLevel; i++)
             {
-                obj[i].position = new Vector3(obj[i].position.x, minXPos + (i * (yDist * swipeSmoothFactor)) - (SwipeControlForCGC.SharedInstance.smoothValue * swipeSmoothFactor) * yDist, obj[i].position.z);
+                obj[i].position = new Vector3(obj[i].position.x, minYPos + (i * (yDist * swipeSmoothFactor)) - (SwipeControlForCGC.SharedInstance.smoothValue * swipeSmoothFactor) * yDist, obj[i].position.z);
                 obj[i].position = new Vector3(1f * (1f - Mathf.Clamp(Mathf.Abs(i - SwipeControlForCGC.SharedInstance.smoothValue), 0, 1)), obj[i].position.y, obj[i].position.z);
             }
         }

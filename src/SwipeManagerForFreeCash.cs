@@ -74,8 +74,7 @@ public class SwipeManagerForFreeCash : MonoBehaviour
     void Start()
     {        
         xDist = maxXPos - minXPos;
-        // As in the CGC strip, this assigns minYPos to both maxYPos and yDist.
-        yDist = maxYPos = minYPos;
+        yDist = maxYPos - minYPos;
         SwipeControlForFreeCash.SharedInstance.skipAutoSetup = true;
         SwipeControlForFreeCash.SharedInstance.clickEdgeToSwitch = false;
         SwipeControlForFreeCash.SharedInstance.SetMouseRect(ScaleController.scaledRect(MouseRectX, MouseRectY, MouseRectWidth, MouseRectHeight));
@@ -128,7 +127,7 @@ public class SwipeManagerForFreeCash : MonoBehaviour
         {
             for (int i = 0; i < SwipeControlForFreeCash.SharedInstance.NumberOfLevel; i++)
             {
-                obj[i].position = new Vector3(obj[i].position.x, minXPos + (i * (yDist * swipeSmoothFactor)) - (SwipeControlForFreeCash.SharedInstance.smoothValue * swipeSmoothFactor) * yDist, obj[i].position.z);
+                obj[i].position = new Vector3(obj[i].position.x, minYPos + (i * (yDist * swipeSmoothFactor)) - (SwipeControlForFreeCash.SharedInstance.smoothValue * swipeSmoothFactor) * yDist, obj[i].position.z);
                 obj[i].position = new Vector3(1f * (1f - Mathf.Clamp(Mathf.Abs(i - SwipeControlForFreeCash.SharedInstance.smoothValue), 0, 1)), obj[i].position.y, obj[i].position.z);
             }
         }

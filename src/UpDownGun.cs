@@ -27,7 +27,7 @@ public class UpDownGun : MonoBehaviour
 
 		void Update ()
 		{
-				if (!moveUpDown || moveUpDown)
+				if (!moveUpDown)
 						return;
 				angle += speed * Time.deltaTime;
 		

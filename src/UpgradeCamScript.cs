@@ -90,7 +90,7 @@ public class UpgradeCamScript : MonoBehaviour {
 	{
 		scaleValue = obj.transform.localScale;
 		// Only x and y grow by 0.025 for the press pulse.
-		newScaleValue = scaleValue + new Vector3(0.025f, 0.025f, obj.transform.localScale.z);
+		newScaleValue = scaleValue + new Vector3(0.025f, 0.025f, 0);
 		iTween.ScaleTo(obj, iTween.Hash("scale", newScaleValue,"time", 0.1f,"easetype", iTween.EaseType.easeOutBack));		
 		// After a 0.05 s delay, this tween scales the button back to its stored size.
 		iTween.ScaleTo(obj, iTween.Hash("scale", scaleValue,"time", 0.1f,"delay", 0.05f,"easetype", iTween.EaseType.linear));		

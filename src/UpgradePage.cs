@@ -312,14 +312,14 @@ public class UpgradePage : MonoBehaviour
 			guns[GunIndex-1].GetComponent<RotateMe>().upgradeEffect();
 
 			// The achievement is only granted for the first rifle when it reaches maximum stars,
-			// and only while achievement slot 9 is still 0. The flag it then sets is slot 1.
+			// and only while achievement slot 9 is still 0.
 			if (substrings[0] > 3 && achievementsIntArray[9] == 0) {
 					if (GunIndex == 1){
 						IsAchievementUnlocked = true;
 					
-						unlockedAchievementIndex = 1;
+						unlockedAchievementIndex = 9;
 						ShowAchievementPopup();
-						achievementsIntArray[1] = 1;
+						achievementsIntArray[9] = 1;
 						RebuildAchievementString();
 					}
 			}
@@ -590,9 +590,10 @@ public class UpgradePage : MonoBehaviour
 				}
 				break;
 			case "Purchase":
-				// The purchase runs one second later through Invoke. The coin check happens now,
-				// and the charge happens later inside BuyAGUN.
+				// The purchase runs one second after the last tap through Invoke, so a double tap
+				// buys once. The coin check happens now, and the charge happens later inside BuyAGUN.
 				if(moneyAvailable >= GetgunPrize1()){
+					CancelInvoke ("BuyAGUN");
 					Invoke ("BuyAGUN",1f);
 				}else{
 					GameEnums.PreviousPage_State = GameEnums.PageStates.State_Upgrade;
@@ -671,8 +672,7 @@ public class UpgradePage : MonoBehaviour
 		
 		PlayerPrefs.SetInt("UnlockSniper"+(UpgradeCamScript.selctIndx+1),1);
 		
-		// The stored count of unlocked guns is set to the selected index, not increased by one.
-		PlayerPrefs.SetInt(GameEnums.unlockdGuns,UpgradeCamScript.selctIndx);
+		PlayerPrefs.SetInt(GameEnums.unlockdGuns,UpgradeCamScript.selctIndx+1);
 
 		// The first rifle is always unlocked in Start, so this branch fires whenever slot 5 is
 		// still 0. The second achievement can only be granted once slot 5 is set.

@@ -57,6 +57,25 @@ namespace Tests
         }
 
         [Fact]
+        public void StripsSpanMinToMaxYPosAndAPausedPagerStillSetsUp()
+        {
+            Game.Start(null);
+            MenuPage.initNewSave();
+            Engine.LoadScene("Store");
+            SwipeManagerForCGC.SharedInstance.minYPos = SwipeManagerForFreeCash.SharedInstance.minYPos = 10;
+            SwipeManagerForCGC.SharedInstance.maxYPos = 280;
+            SwipeManagerForFreeCash.SharedInstance.maxYPos = 1270;
+            Engine.Step();
+            Assert.Equal(100f, GameObject.Find("CGC_Strip").transform.Find("1").position.y, 3); // 10 + 270 / 3
+            Assert.Equal(100f, GameObject.Find("FreeCash_Strip").transform.Find("1").position.y, 3); // 10 + 1260 / 14
+
+            Time.timeScale = 0;
+            Game.Do("add SwipeControlForFreeCash Pager startValue=2 maxValue=4", "wait 0.5");
+            Assert.Equal(2, GameObject.Find("Pager").GetComponent<SwipeControlForFreeCash>().currentValue);
+            Assert.Empty(Engine.Errors);
+        }
+
+        [Fact]
         public void ConvertingGoldAddsCashOrSendsToGoldTab()
         {
             Open(() => PlayerPrefs.SetInt(GameEnums.goldInTheBank, 7));

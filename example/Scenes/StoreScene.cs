@@ -50,7 +50,7 @@ namespace Example.Scenes
             fc.AddComponent<SwipeControlForFreeCash>();
             fcm.obj = Rows(fc, 20);
             fcm.FreeCashStrip = Textures("FreeCashStrip", 20);
-            fcm.minYPos = 90 * 14; fcm.limiter = 6;
+            fcm.maxYPos = 90 * 14; fcm.limiter = 6;
             fcm.MouseRectX = fcm.x1 = 340; fcm.MouseRectY = fcm.x2 = 200; fcm.MouseRectWidth = fcm.x3 = 700; fcm.MouseRectHeight = fcm.x4 = 540;
             fcm.guiStyleForText = new GUIStyle(); fcm.guistyleForAchievedGoldText = new GUIStyle();
             fcm.buyBtnRed = Make.Tex("ClaimBtnRed");
@@ -69,7 +69,7 @@ namespace Example.Scenes
             cgc.AddComponent<SwipeControlForCGC>();
             cm.obj = Rows(cgc, 9);
             cm.CashStrip = Textures("CashStrip", 9); cm.GoldStrip = Textures("GoldStrip", 9); cm.ConvertStrip = Textures("ConvertStrip", 9);
-            cm.minYPos = 90 * 3; cm.limiter = 6;
+            cm.maxYPos = 90 * 3; cm.limiter = 6;
             cm.MouseRectX = cm.x1 = 340; cm.MouseRectY = cm.x2 = 200; cm.MouseRectWidth = cm.x3 = 700; cm.MouseRectHeight = cm.x4 = 540;
             cm.guiStyle = new GUIStyle(); cm.convertTextStyle = new GUIStyle();
             foreach (var row in cm.obj)
