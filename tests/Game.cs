@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Net;
+using System.Text;
 using Example;
 using UnityEngine;
 
@@ -22,5 +24,15 @@ namespace Tests
         }
 
         public static GameObject Find(string name) => GameObject.Find(name);
+
+        /// <summary>Answers the first request to http://127.0.0.1:port/ with body, as the level file's host would.</summary>
+        public static HttpListener Serve(int port, string body)
+        {
+            var server = new HttpListener();
+            server.Prefixes.Add($"http://127.0.0.1:{port}/");
+            server.Start();
+            server.BeginGetContext(r => { var c = server.EndGetContext(r); c.Response.OutputStream.Write(Encoding.UTF8.GetBytes(body)); c.Response.Close(); }, null);
+            return server;
+        }
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Text;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -53,10 +51,7 @@ namespace Tests
         {
             var port = new System.Random().Next(20000, 40000);
             var xml = System.IO.File.ReadAllText(System.IO.Path.Combine(Resources.Folder, "Hunter3DLevels.xml")).Replace("Sheep=\"0\" Stag=\"3\"", "Sheep=\"0\" Stag=\"4\"");
-            using var server = new HttpListener();
-            server.Prefixes.Add($"http://127.0.0.1:{port}/");
-            server.Start();
-            server.BeginGetContext(r => { var c = server.EndGetContext(r); var b = Encoding.UTF8.GetBytes(xml); c.Response.OutputStream.Write(b); c.Response.Close(); }, null);
+            using var server = Game.Serve(port, xml);
             try
             {
                 foreach (var (host, stags) in new[] { ($"http://127.0.0.1:{port}", 4), ($"http://127.0.0.1:{port + 1}", 3) })
