@@ -158,18 +158,18 @@ public class AnimalBehaviour : MonoBehaviour
 
     IEnumerator Walk()
     {
-        int wayPointDist = 0;
+        int wayPointIndex = 0;
         // Retries until a waypoint at least 5 units away is found; this never ends if every
         // waypoint is within 5 units.
         do
         {
-            wayPointDist = UnityEngine.Random.Range(0, WayPoints.Length);
+            wayPointIndex = UnityEngine.Random.Range(0, WayPoints.Length);
         }
-        while(Vector3.Distance(transform.position, WayPoints[wayPointDist].transform.position) < 5);
+        while(Vector3.Distance(transform.position, WayPoints[wayPointIndex].transform.position) < 5);
 
 
 
-        walkDestination = WayPoints[wayPointDist];
+        walkDestination = WayPoints[wayPointIndex];
         
         myAgent.SetDestination(walkDestination.transform.position);
         moveSpeed = defaultMoveSpeed;

@@ -522,20 +522,20 @@ public class LevelSelectionPage : MonoBehaviour {
 		}
 		else
 		{
-			int number = 0;
+			int targetUIIndex = 0;
 			if(index == 6 || index == 36 || index == 66 || index==96){
-				number = 9;
+				targetUIIndex = 9;
 			}else if(index == 12 || index == 42 || index == 72){
-				number = 10;
+				targetUIIndex = 10;
 			}else if(index == 18 || index == 48 || index == 78){
-				number = 8;
+				targetUIIndex = 8;
 			}else if(index == 24 || index == 54 || index == 84){
-				number = 4;
+				targetUIIndex = 4;
 			}else if(index == 30 || index == 60 || index == 90){
-				number = 10;
+				targetUIIndex = 10;
 			}
-			targetUI.GetComponent<GUITexture>().texture = targetUIs[number];
-			targetUI.pixelInset = ScaleController.scaledRect(0f, 0f, targetUIs[number].width, targetUIs[number].height);
+			targetUI.GetComponent<GUITexture>().texture = targetUIs[targetUIIndex];
+			targetUI.pixelInset = ScaleController.scaledRect(0f, 0f, targetUIs[targetUIIndex].width, targetUIs[targetUIIndex].height);
 		}
 		
 		targetUI.GetComponent<MoveUIBase>().CallStart();

@@ -7,7 +7,7 @@ public class UpDown : MonoBehaviour {
 	float angle=0;
     float maxUpAndDown = 0.02f;
     float speed = 200;
-    float toDegrees = 0.017453292f;
+    float toRadians = 0.017453292f;
     float y = 0;
 
     void Update()
@@ -19,7 +19,7 @@ public class UpDown : MonoBehaviour {
             angle -= 360;
         }
 
-        y = maxUpAndDown * Mathf.Sin(angle * toDegrees);
+        y = maxUpAndDown * Mathf.Sin(angle * toRadians);
         // Adds the offset to the current y each frame rather than to a base height, so drift
         // follows the sum of the sine samples.
         transform.position = new Vector3(transform.position.x, transform.position.y + y, transform.position.z);

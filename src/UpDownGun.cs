@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UpDownGun : MonoBehaviour
 {
-		float angle, y, maxUpAndDown = 0.003f, speed = 70, toDegrees = (Mathf.PI / 180);
+		float angle, y, maxUpAndDown = 0.003f, speed = 70, toRadians = (Mathf.PI / 180);
 		bool moveUpDown;
 		GameObject[]
 				gunConfig = new GameObject[5];
@@ -34,7 +34,7 @@ public class UpDownGun : MonoBehaviour
 				if (angle > 360)
 						angle -= 360;
 		
-				y = (maxUpAndDown) * Mathf.Sin (angle * toDegrees);
+				y = (maxUpAndDown) * Mathf.Sin (angle * toRadians);
 				transform.position = new Vector3 (transform.position.x, transform.position.y + y, (transform.position.z));
 		}
 

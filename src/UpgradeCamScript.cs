@@ -12,7 +12,7 @@ public class UpgradeCamScript : MonoBehaviour {
 	public GameObject [] guns = new GameObject[10];
 	public GUITexture skipBtn;
 
-	Animator obj;
+	Animator animator;
 	bool selectOtherGun;
 	int previousIndex = -1;
 	
@@ -28,7 +28,7 @@ public class UpgradeCamScript : MonoBehaviour {
 
 	void Start(){
 		upgradeCamObj = GetComponent<UpgradeCamScript>();
-		obj = GetComponent<Animator>();
+		animator = GetComponent<Animator>();
 		// Once the intro has been seen, go directly to gun 0. The audio source is not fetched yet
 		// at this point, which is why skipAllAnimations looks it up itself.
 		if(PlayerPrefs.GetInt(GameEnums.IsShownUpgradeAnims) == 1)
@@ -45,7 +45,7 @@ public class UpgradeCamScript : MonoBehaviour {
 	}
 	
 	void playGunAnimatiom(){
-			obj.SetInteger("state_anim", 1);
+			animator.SetInteger("state_anim", 1);
 			Invoke("delaySkipAll", 0.5f);
 	}
 	
@@ -122,7 +122,7 @@ public class UpgradeCamScript : MonoBehaviour {
 		gunEffect.SetActive(true);
 		guns[index].SetActive(true);
 		guns[index].GetComponent<Animator>().enabled = true;
-		obj.SetInteger("state_anim", 2);
+		animator.SetInteger("state_anim", 2);
 		
 		// Once the pages are showing, hide the old gun and refresh the upgrade page for the new
 		// index.
