@@ -64,20 +64,20 @@ public class AnimalLoader : MonoBehaviour
         string tempT = GameEnums.TargetListString[GameEnums.CurrentLevelNo - 1];
         // Each string holds dash-separated counts, for example "2-0-1-0-0-0-0-0-0-0-1", which sets
         // 2 Elephants, 1 Fox and 1 Eagle.
-        string[] array = tempA.Split(delimiterChar);
-        string[] array2 = tempT.Split(delimiterChar);
+        string[] animalCounts = tempA.Split(delimiterChar);
+        string[] targetCounts = tempT.Split(delimiterChar);
 
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < animalCounts.Length; i++)
         {
             // int.Parse throws on an empty or non-numeric entry, such as a missing XML attribute,
             // and then no animal is spawned.
-            animalsToLoadArray[i] = int.Parse(array[i]);
+            animalsToLoadArray[i] = int.Parse(animalCounts[i]);
         }
         // The bound is the animal string's length, so the target string must have at least as many
         // entries.
-        for (int i = 0; i < array.Length; i++)
+        for (int i = 0; i < animalCounts.Length; i++)
         {
-            targetsToLoadArray[i] = int.Parse(array2[i]);
+            targetsToLoadArray[i] = int.Parse(targetCounts[i]);
         }
         /*
          * 0  - Elephant
@@ -102,7 +102,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/ELEPHANT") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/ELEPHANT") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Elephant";
                             // The intro check runs before the loader moves, while the new animal
                             // still stands on the waypoint it spawned at.
@@ -118,7 +118,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/BEAR") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/BEAR") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Bear";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -130,7 +130,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/FOX") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/FOX") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Fox";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -143,7 +143,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/GOAT") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/GOAT") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Goat";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -155,7 +155,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/LION") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/LION") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Lion";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -168,7 +168,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/ANKYLOSAUROUS") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/ANKYLOSAUROUS") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Dino";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -181,7 +181,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/SHEEP") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/SHEEP") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Sheep";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -194,7 +194,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/STAG") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/STAG") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Stag";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -207,7 +207,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/WOLF") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/WOLF") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Wolf";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);
@@ -220,7 +220,7 @@ public class AnimalLoader : MonoBehaviour
                     {
                         for (int j = 0; j < animalsToLoadArray[i]; j++)
                         {
-                            GameObject animalObj = (GameObject)Instantiate(Resources.Load("Animals/ZEBRA") as GameObject, transform.position, Quaternion.identity);
+                            GameObject animalObj = Instantiate(Resources.Load("Animals/ZEBRA") as GameObject, transform.position, Quaternion.identity);
                             animalObj.name = "Zebra";
                             SetupIntroCamera(animalObj, i);
                             ChangePosition(transform.position);

@@ -214,7 +214,7 @@ public class BonusCompletePage : MonoBehaviour
     {
         int val = (int)GameEnums.headShotBonus;
         yield return new WaitForSeconds(1.0f);
-        scoreEffectObjs[0] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        scoreEffectObjs[0] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0));
         scoreEffectObjs[0].transform.parent = scoreEffectPos[0].transform;
         scoreEffectObjs[0].transform.localPosition = new Vector3(0, 0, 0);
         scoreEffectObjs[0].transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -238,7 +238,7 @@ public class BonusCompletePage : MonoBehaviour
     {
         int val = (int)GameEnums.bodyShotBonus;
         yield return new WaitForSeconds(1.5f);
-        scoreEffectObjs[1] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        scoreEffectObjs[1] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0));
         scoreEffectObjs[1].transform.parent = scoreEffectPos[1].transform;
         scoreEffectObjs[1].transform.localPosition = new Vector3(0, 0, 0);
         scoreEffectObjs[1].transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -257,7 +257,7 @@ public class BonusCompletePage : MonoBehaviour
     {
         int val = (int)GameEnums.legShotBonus;
         yield return new WaitForSeconds(2.0f);
-        scoreEffectObjs[2] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        scoreEffectObjs[2] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0));
         scoreEffectObjs[2].transform.parent = scoreEffectPos[2].transform;
         scoreEffectObjs[2].transform.localPosition = new Vector3(0, 0, 0);
         scoreEffectObjs[2].transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -280,7 +280,7 @@ public class BonusCompletePage : MonoBehaviour
         // The time bonus is always 0 here, so there is nothing to count up.
         int val = 0;
         yield return new WaitForSeconds(2.5f);
-        scoreEffectObjs[3] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        scoreEffectObjs[3] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0));
         scoreEffectObjs[3].transform.parent = scoreEffectPos[3].transform;
         scoreEffectObjs[3].transform.localPosition = new Vector3(0, 0, 0);
         scoreEffectObjs[3].transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -296,7 +296,7 @@ public class BonusCompletePage : MonoBehaviour
         // 2500.
         int val = (int)GameEnums.rewardMoney + (GameStateHandler.SharedInstance.NoOfTargetAnimalsKilled * 500);
         yield return new WaitForSeconds(3.0f);
-        scoreEffectObjs[4] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        scoreEffectObjs[4] = Instantiate(scoreEffects, transform.position, Quaternion.Euler(0, 0, 0));
         scoreEffectObjs[4].transform.parent = scoreEffectPos[4].transform;
         scoreEffectObjs[4].transform.localPosition = new Vector3(0, 0, 0);
         scoreEffectObjs[4].transform.localRotation = Quaternion.Euler(0, 0, 0);
@@ -319,7 +319,7 @@ public class BonusCompletePage : MonoBehaviour
         yield return new WaitForSeconds(4.0f);
 
         // The total uses its own effect prefab, anchored at slot 5.
-        totalScoreEffectObj = Instantiate(totalScoreEffect, transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+        totalScoreEffectObj = Instantiate(totalScoreEffect, transform.position, Quaternion.Euler(0, 0, 0));
         totalScoreEffectObj.transform.parent = scoreEffectPos[5].transform;
         totalScoreEffectObj.transform.localPosition = new Vector3(0, 0, 0);
         totalScoreEffectObj.transform.localRotation = Quaternion.Euler(0, 0, 0);

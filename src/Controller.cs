@@ -181,7 +181,7 @@ public class Controller : MonoBehaviour
         GameEnums.ActionBulletInPlay = true;
         weaponCam.enabled = false;
         actionCam.enabled = true;
-        GameObject shot = Instantiate(bullet, bulletPos.position, Quaternion.LookRotation(hit.point - bulletPos.position)) as GameObject;
+        GameObject shot = Instantiate(bullet, bulletPos.position, Quaternion.LookRotation(hit.point - bulletPos.position));
         Bullet bullet1 = shot.GetComponent<Bullet>();
         Bullet2 bullet2 = shot.GetComponent<Bullet2>();
         if (bullet1)

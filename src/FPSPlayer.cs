@@ -137,7 +137,7 @@ public class FPSPlayer : MonoBehaviour
 		Physics.IgnoreLayerCollision(8,9); //Enemy and Weapon
 
 		//Shown When Player is Respawned
-		GameObject levelLoadFadeClone = Instantiate(levelLoadFadeObj) as GameObject;
+		GameObject levelLoadFadeClone = Instantiate(levelLoadFadeObj);
 		// Passing true makes this the fade shown on arrival; the restart path passes false.
 		levelLoadFadeClone.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 2.0f, true);
 
@@ -207,7 +207,7 @@ public class FPSPlayer : MonoBehaviour
 		if (Input.GetKey (restartScene) && !restarting)
 		{
 			Time.timeScale = 1;
-			GameObject levelLoadFadeClone = Instantiate(levelLoadFadeObj) as GameObject;
+			GameObject levelLoadFadeClone = Instantiate(levelLoadFadeObj);
 			levelLoadFadeClone.GetComponent<LevelLoadFade>().FadeAndLoadLevel(Color.black, 2.0f, false);
 			restarting = true;
 			// Disables every script under each listed child so input and animation stop while the
@@ -216,7 +216,7 @@ public class FPSPlayer : MonoBehaviour
 
 				MonoBehaviour[] allMB = go.GetComponentsInChildren<MonoBehaviour>();
 				foreach(MonoBehaviour m in allMB) {
-					MonoBehaviour MBScript = (MonoBehaviour) m;
+					MonoBehaviour MBScript = m;
 					if (MBScript) {
 						MBScript.enabled = false;
 					}
@@ -494,7 +494,7 @@ public class FPSPlayer : MonoBehaviour
 		Quaternion rotation;
 		int randomPitch = 0;
 		int randomYaw = 0;	
-		GameObject PainFadeClone = Instantiate (painFadeObj) as GameObject;
+		GameObject PainFadeClone = Instantiate (painFadeObj);
 		PainFadeClone.GetComponent<PainFade>().FadeIn(PainColor, 0.75f);			
 		if (!walkerScriptComponent.holdingBreath)														
 		{

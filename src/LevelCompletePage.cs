@@ -261,7 +261,7 @@ public class LevelCompletePage : MonoBehaviour {
 	{
 		int val=(int)GameEnums.headShotBonus;
 		yield return new WaitForSeconds(1);
-		scoreEffectObjs[0]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		scoreEffectObjs[0]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0));
 		scoreEffectObjs[0].transform.parent =scoreEffectPos[0].transform;
 		scoreEffectObjs[0].transform.localPosition=new Vector3(0,0,0);
 		scoreEffectObjs[0].transform.localRotation=Quaternion.Euler(0,0,0);
@@ -284,7 +284,7 @@ public class LevelCompletePage : MonoBehaviour {
 	{
 		int val=(int)GameEnums.bodyShotBonus;
 		yield return new WaitForSeconds(1.5f);
-		scoreEffectObjs[1]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		scoreEffectObjs[1]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0));
 		scoreEffectObjs[1].transform.parent =scoreEffectPos[1].transform;
 		scoreEffectObjs[1].transform.localPosition=new Vector3(0,0,0);
 		scoreEffectObjs[1].transform.localRotation=Quaternion.Euler(0,0,0);
@@ -303,7 +303,7 @@ public class LevelCompletePage : MonoBehaviour {
 	{
 		int val=(int)GameEnums.legShotBonus;
 		yield return new WaitForSeconds(2);
-		scoreEffectObjs[2]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		scoreEffectObjs[2]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0));
 		scoreEffectObjs[2].transform.parent =scoreEffectPos[2].transform;
 		scoreEffectObjs[2].transform.localPosition=new Vector3(0,0,0);
 		scoreEffectObjs[2].transform.localRotation=Quaternion.Euler(0,0,0);
@@ -324,7 +324,7 @@ public class LevelCompletePage : MonoBehaviour {
 		
 		int val=(int)GameEnums.timeBonus;
 		yield return new WaitForSeconds(2.5f);
-		scoreEffectObjs[3]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		scoreEffectObjs[3]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0));
 		scoreEffectObjs[3].transform.parent =scoreEffectPos[3].transform;
 		scoreEffectObjs[3].transform.localPosition=new Vector3(0,0,0);
 		scoreEffectObjs[3].transform.localRotation=Quaternion.Euler(0,0,0);
@@ -343,7 +343,7 @@ public class LevelCompletePage : MonoBehaviour {
 	{
 		int val=(int)GameEnums.rewardMoney;
 		yield return new WaitForSeconds(3);
-		scoreEffectObjs[4]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		scoreEffectObjs[4]=Instantiate(scoreEffects,transform.position,Quaternion.Euler(0,0,0));
 		scoreEffectObjs[4].transform.parent =scoreEffectPos[4].transform;
 		scoreEffectObjs[4].transform.localPosition=new Vector3(0,0,0);
 		scoreEffectObjs[4].transform.localRotation=Quaternion.Euler(0,0,0);
@@ -363,7 +363,7 @@ public class LevelCompletePage : MonoBehaviour {
 	{
 		int val=(int)GameEnums.totalScore;
 		yield return new WaitForSeconds(4);
-		totalScoreEffectObj=Instantiate(totalScoreEffect,transform.position,Quaternion.Euler(0,0,0)) as GameObject;
+		totalScoreEffectObj=Instantiate(totalScoreEffect,transform.position,Quaternion.Euler(0,0,0));
 		totalScoreEffectObj.transform.parent =scoreEffectPos[5].transform;
 		totalScoreEffectObj.transform.localPosition=new Vector3(0,0,0);
 		totalScoreEffectObj.transform.localRotation=Quaternion.Euler(0,0,0);

@@ -36,9 +36,9 @@ private Vector3[] buttonHelpPos = new Vector3[10];
 		
 		if(fadeOutComplete && index < buttonHelp.Length)
 		{
-		 GameObject obj =  Instantiate(buttonHelp[index], buttonHelpPos[index], Quaternion.identity) as GameObject;
+		 GameObject hint =  Instantiate(buttonHelp[index], buttonHelpPos[index], Quaternion.identity);
 		 // Every hint in this sequence fades by timer.
-		 obj.GetComponent<FadeMeOut>().clickable = false;
+		 hint.GetComponent<FadeMeOut>().clickable = false;
 		 
 		 index ++;
 		 GameEnums.helpIndex = index;

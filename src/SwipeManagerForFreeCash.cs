@@ -83,12 +83,11 @@ public class SwipeManagerForFreeCash : MonoBehaviour
         SwipeControlForFreeCash.SharedInstance.partWidth = 960 / SwipeControlForFreeCash.SharedInstance.maxValue;
         SwipeControlForFreeCash.SharedInstance.Setup();
         swipeSmoothFactor = 1.0f / SwipeControlForFreeCash.SharedInstance.maxValue;
-        string st = PlayerPrefs.GetString(GameEnums.achievements);
         // Saved as dash-separated integers; an empty or non-numeric part makes int.Parse throw.
-        string[] text = st.Split('-');
-        for (int i = 0; i < text.Length; i++)
+        string[] achievedFlags = PlayerPrefs.GetString(GameEnums.achievements).Split('-');
+        for (int i = 0; i < achievedFlags.Length; i++)
         {
-            achievementsIntArray[i] = int.Parse(text[i]);
+            achievementsIntArray[i] = int.Parse(achievedFlags[i]);
         }
 
         guiStyleForText.fontSize = Mathf.RoundToInt(Screen.width * 0.020f);
@@ -234,17 +233,16 @@ public class SwipeManagerForFreeCash : MonoBehaviour
     /// </summary>
     float StarsUpgradedForFstGun()
     {
-        string st = PlayerPrefs.GetString("Sniper1");
-        wors = st.Split('-');
-        float _v = 1; ;
+        wors = PlayerPrefs.GetString("Sniper1").Split('-');
+        float stars = 1;
         for (int i = 0; i < wors.Length; i++)
         {
             gunUG[i] = int.Parse(wors[i]);
             if (gunUG[i] == 1)
             {
-                _v = _v + 1;
+                stars = stars + 1;
             }
         }
-        return _v;
+        return stars;
     }
 }

@@ -39,12 +39,10 @@ public class TouchPadSwipe : TouchPad
 		if( touch.deltaTime > 0.0f )
 		{
 			if (useX) {
-				float setX = touchDelta.x * sensitivity;
-				position.x = setX;
+				position.x = touchDelta.x * sensitivity;
 			}
 			if (useY) {
-				float setY = touchDelta.y * sensitivity;
-				position.y = setY;
+				position.y = touchDelta.y * sensitivity;
 			}
 		}
 		

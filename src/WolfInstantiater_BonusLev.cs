@@ -9,13 +9,13 @@ public class WolfInstantiater_BonusLev : MonoBehaviour {
 		
         // With int bounds the interval is 8 to 14 s. It is picked once, so every wolf after the
         // first one (at 1 s) comes at that same gap.
-        float value = Random.Range(8, 15); 
-		InvokeRepeating("InstantiateWolf", 1, value);
+        float interval = Random.Range(8, 15); 
+		InvokeRepeating("InstantiateWolf", 1, interval);
 	}
 
     void InstantiateWolf()
     {
-            GameObject obj = Instantiate(Wolf, transform.position, Quaternion.identity) as GameObject;
-            obj.GetComponent<AnimalBehaviour_Wolf_BonusLev>().EscapePoint = escapePoint;
+            GameObject newWolf = Instantiate(Wolf, transform.position, Quaternion.identity);
+            newWolf.GetComponent<AnimalBehaviour_Wolf_BonusLev>().EscapePoint = escapePoint;
     }
 }
