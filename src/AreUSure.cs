@@ -23,7 +23,7 @@ public class AreUSure : MonoBehaviour {
         {
             return;
         }
-        GUI.DrawTexture(new Rect(0, 0, 1280, 800), Bg);
+        GUI.DrawTexture(new Rect(0, 0, ScaleController.DesignWidth, ScaleController.DesignHeight), Bg);
         GUI.BeginGroup(new Rect(298, 290, 698, 179));
         GUI.DrawTexture(new Rect(0, 0, 698, 179), AreUSure_Bg, ScaleMode.ScaleToFit, alphaBlend: true);
         if (GUI.Button(new Rect(499.83002f, 116.28f, 146, 48), Yes_Btn, GUIStyle.none))

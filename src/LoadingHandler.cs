@@ -104,7 +104,7 @@ public class LoadingHandler : MonoBehaviour
         // 0.995.
         proStatus = System.Convert.ToInt16(progress * 100);
         // Fill shrinks as loading advances: proStatus 25 gives 0.75, 100 gives 0.
-        loadingBar.GetComponent<Image>().fillAmount = 1 - (float)(proStatus) / 100;
+        loadingBar.GetComponent<Image>().fillAmount = 1 - proStatus / 100;
     }
 
 
@@ -115,7 +115,7 @@ public class LoadingHandler : MonoBehaviour
     public static void setGUIScale()
     {
         // Reference layout is 1280x800; a 1920x1200 screen scales by 1.5.
-        Vec3 = new Vector3(Screen.width / 1280.0f, Screen.height / 800.0f, 1.0f);
+        Vec3 = new Vector3(Screen.width / ScaleController.DesignWidth, Screen.height / ScaleController.DesignHeight, 1.0f);
         GUI.matrix = Matrix4x4.Scale(Vec3);
     }
 

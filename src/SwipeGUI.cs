@@ -55,7 +55,7 @@ public class SwipeGUI : MonoBehaviour
 				GUI.BeginGroup(ScaleController.scaledRect(SwipeManager.SharedInstance.x1,SwipeManager.SharedInstance.x2,
 				                                          SwipeManager.SharedInstance.x3,SwipeManager.SharedInstance.x4));
 
-				GUI.BeginGroup(ScaleController.scaledRect(mytransform.position.x,0,1280,800));
+				GUI.BeginGroup(ScaleController.scaledRect(mytransform.position.x,0,ScaleController.DesignWidth,ScaleController.DesignHeight));
 				
 			
 					// IslevelUnLock always returns false here, so the card is always enabled.

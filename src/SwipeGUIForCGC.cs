@@ -49,9 +49,9 @@ public class SwipeGUIForCGC : MonoBehaviour
 		GUI.BeginGroup (ScaleController.scaledRect (SwipeManagerForCGC.SharedInstance.x1, SwipeManagerForCGC.SharedInstance.x2, SwipeManagerForCGC.SharedInstance.x3, SwipeManagerForCGC.SharedInstance.x4));
 
 		if (SwipeManagerForCGC.SharedInstance.HorizontalSlide == true) {
-				GUI.BeginGroup (ScaleController.scaledRect (mytransform.position.x, 0, 1280, 800));
+				GUI.BeginGroup (ScaleController.scaledRect (mytransform.position.x, 0, ScaleController.DesignWidth, ScaleController.DesignHeight));
 		} else {
-			GUI.BeginGroup (ScaleController.scaledRect (0, mytransform.position.y, 1280, 800));
+			GUI.BeginGroup (ScaleController.scaledRect (0, mytransform.position.y, ScaleController.DesignWidth, ScaleController.DesignHeight));
 		}
 
 

@@ -103,11 +103,11 @@ public class SwipeGUIForFreeCash : MonoBehaviour {
         {
             if (SwipeManagerForFreeCash.SharedInstance.HorizontalSlide)
             {
-                GUI.BeginGroup(ScaleController.scaledRect(mytransform.position.x, 0, 1280, 800));
+                GUI.BeginGroup(ScaleController.scaledRect(mytransform.position.x, 0, ScaleController.DesignWidth, ScaleController.DesignHeight));
             }
             else
             {
-                GUI.BeginGroup(ScaleController.scaledRect(0, mytransform.position.y, 1280, SwipeManagerForFreeCash.SharedInstance.x4));
+                GUI.BeginGroup(ScaleController.scaledRect(0, mytransform.position.y, ScaleController.DesignWidth, SwipeManagerForFreeCash.SharedInstance.x4));
             }
             Rect GuiTextureRect = new Rect(0, 0, WidthOfGUITexture, HeightOfGUITexture);
             // Only the FreeCash strip draws and handles this row, so its claim button cannot fire
